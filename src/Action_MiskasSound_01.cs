@@ -1,0 +1,80 @@
+using UnityEngine;
+
+public class Action_MiskasSound_01 : BaseAction
+{
+	private bool enableBgFade = false;
+	private bool enableRunFade = false;
+	private bool soundRunIsPlaying = false;
+	private float initBgMusicVolume = 0f;
+	private float initRunVolume = 0f;
+	
+	private void Start() {
+		if (soundBgMusic && soundBgMusic.audio) {
+			initBgMusicVolume = soundBgMusic.audio.volume;
+		}
+		
+		if (soundRun && soundRun.audio) {
+			initRunVolume = soundRun.audio.volume;
+		}
+		
+	}
+	
+	private void Update() {
+		if (enableBgFade && soundBgMusic.audio) {
+			// Same rate as the run fade below: 0.3 of the start volume per second, about 3.3
+			// seconds end to end.
+			soundBgMusic.audio.volume += Time.deltaTime * 0.3f * initBgMusicVolume;
+			if (soundBgMusic.audio.volume >= initBgMusicVolume) {
+				soundBgMusic.audio.volume = initBgMusicVolume;
+				enableBgFade = false;
+			}
+		}
+		
+		// soundRunIsPlaying stops the fade from calling Stop again on every frame once the volume
+		// reaches zero.
+		if (enableRunFade && soundRunIsPlaying && soundRun.audio) {
+			soundRun.audio.volume -= Time.deltaTime * 0.3f * initRunVolume;
+			if (soundRun.audio.volume <= 0) {
+				soundRun.audio.Stop();
+				soundRunIsPlaying = false;
+			}
+		}
+		
+	}
+	
+	private void EnableBgFade() {
+		soundBgMusic.audio.volume = 0f;
+		soundBgMusic.audio.Play();
+		enableBgFade = true;
+	}
+	
+	private void PlayBreath() {
+		soundBreath.audio.Play();
+	}
+	
+	public override void Execute() {
+		if (soundBgFx && soundBgFx.audio) {
+			soundBgFx.audio.Play();
+		}
+		
+		if (soundBgMusic && soundBgMusic.audio) {
+			// Invoke looks the method up by name, so the string has to match EnableBgFade exactly.
+			Invoke ("EnableBgFade", 3f);
+		}
+		
+		if (soundRun && soundRun.audio) {
+			enableRunFade = true;
+			soundRunIsPlaying = true;
+		}
+		
+		if (soundBreath && soundBreath.audio) {
+			Invoke("PlayBreath", 6f);
+		}
+		
+    }
+	
+    public GameObject 	soundBgFx;
+	public GameObject 	soundBgMusic;
+	public GameObject 	soundRun;
+	public GameObject 	soundBreath;
+}

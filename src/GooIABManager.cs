@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GooIABManager : MonoBehaviour {
+	
+	void OnGUI()
+	{
+	}
+}

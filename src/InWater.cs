@@ -1,0 +1,84 @@
+using UnityEngine;
+
+public class InWater : CallaNixObject
+{
+	[SerializeField]
+	private bool _enabled = true;
+	public GameObject dependentObj;
+	public bool isInTrigger;
+	public string dependentTag = "Player";
+	
+	/// <summary>
+	/// Setting this replays the trigger callbacks for the object already inside, because Unity
+	/// raises no new enter or exit when only the flag changes.
+	/// </summary>
+	public bool enabled {
+		get {
+			return _enabled;
+		}
+		set {
+			_enabled = value;
+			if (_enabled == true && isInTrigger == true)OnTriggerEnter(dependentObj.collider);
+			if (_enabled == false && isInTrigger == true)OnTriggerExit(dependentObj.collider);
+		}
+	}
+	
+	private void Awake ()
+	{
+		// Names match the public methods below that commands may invoke.
+		commandsArray = new string [] {"Enable", "Disable", "Switch"};
+	}
+
+
+	// Use this for initialization
+	private void Start ()
+	{
+	}
+
+	// Update is called once per frame
+	private void Update ()
+	{
+	}
+	
+	void OnTriggerEnter (Collider other)
+	{
+		if (other.gameObject.tag == dependentTag) {
+			isInTrigger = true;
+			dependentObj = other.gameObject;
+			if (enabled == true && dependentTag == "Player")other.transform.GetComponent<BotCtrl>().isInWater = true;
+		}
+	}
+
+	void OnTriggerExit (Collider other)
+	{
+		if (other.gameObject.tag == dependentTag) {
+			isInTrigger = false;
+			if (enabled == true && dependentTag == "Player")other.transform.GetComponent<BotCtrl>().isInWater = false;
+			// Cleared last; the setter uses dependentObj only while isInTrigger is true.
+			dependentObj = null;
+		}
+	}
+	
+	public void Enable()
+	{
+		enabled = true;
+	}
+	
+	public void Disable()
+	{
+		enabled = false;
+	}
+	
+	public void Switch()
+	{
+		enabled = !enabled;
+	}
+
+	void OnDrawGizmos ()
+	{
+		Gizmos.color = (enabled == true) ? Color.cyan : Color.yellow;
+		Gizmos.DrawCube (new Vector3 (transform.position.x, transform.position.y, transform.position.z), new Vector3 (0.3f, 0.3f, 0.3f));
+		Gizmos.DrawWireCube (transform.position, transform.collider.bounds.size);
+	
+	}
+}

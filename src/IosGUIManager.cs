@@ -1,0 +1,5 @@
+using UnityEngine;
+using Prime31;
+
+public class IosGUIManager : MonoBehaviourGUI {
+}
