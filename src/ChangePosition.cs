@@ -33,12 +33,15 @@ public class ChangePosition : MonoBehaviour {
 	{	
 		GameObject col_go = col.gameObject;
 		if(CheckTarget(col_go)) {
-			// In relative mode with tweening, the player is hidden and frozen, but nothing moves
-			// it and nothing re-enables it.
+			// In relative mode with tweening, the player is hidden and frozen while tweened by the
+			// offset, then brought back as in the absolute branch.
 			if(relativePosition) {
                 if (tweenTarget && col_go.tag == "Player")
                 {
+                    tmp_go = col_go;
                     DisablePlayer(col_go);
+                    LeanTween.move(col_go, col_go.transform.position + newPosition, tweenTime, optional);
+                    Invoke ("FinishedTweening", tweenTime + DELAY_TIME_AFTER_TWEEN);
                 }
                 else
                     col_go.transform.position = new Vector3(col_go.transform.position.x + newPosition.x, 

@@ -508,12 +508,11 @@ namespace UnityEngine {
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
-			Collider own = collider;
-			float bottom = own ? own.bounds.min.y : 0;
 			position += velocity * dt;
+			Collider own = collider;
 			if (!own || own.isTrigger || velocity.y >= 0) return;
 			foreach (Collider other in Physics.Solid())
-				if (other != own && !other.GetComponent<Rigidbody>() && own.bounds.Intersects(other.bounds) && bottom >= other.bounds.max.y - 1e-3f) {
+				if (other != own && !other.GetComponent<Rigidbody>() && own.bounds.Intersects(other.bounds) && own.bounds.center.y >= other.bounds.max.y) {
 					position += Vector3.up * (other.bounds.max.y - own.bounds.min.y);
 					velocity.y = 0;
 				}
