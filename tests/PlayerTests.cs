@@ -25,12 +25,13 @@ public class PlayerTests {
 	}
 	static GameObject Trigger (string name, Vector3 at, string tag = "Untagged") {
 		GameObject g = Game.Box(name, at, Vector3.one);
-		g.tag = tag;
 		g.collider.isTrigger = true;
+		g.tag = tag;
 		return g;
 	}
 	void Enter (Component c, string message = "OnTriggerEnter") { c.SendMessage(message, message == "OnCollisionEnter" ? new Collision { collider = p.collider } : (object)p.collider); }
-	static void Jump () { Host.Press("Jump"); Host.Frame(); Host.Release("Jump"); }
+	static void Jump () { Key("Jump"); }
+	static void Key (string key) { Host.Press(key); Host.Frame(); Host.Release(key); }
 	float Run (float h, int frames, bool z = true) { Host.SetAxis("Horizontal", h); Host.Frames(frames); return z ? p.rigidbody.velocity.z : p.rigidbody.velocity.x; }
 
 	[Fact]
@@ -214,13 +215,13 @@ public class PlayerTests {
 	public void Checkpoints () {
 		Level(r => { r.positions = Game.Obj("Positions").AddComponent<PlayerPosInSachta>(); Game.Obj("Input").AddComponent<SceneInput>(); });
 		Assert.Equal(Vector3.zero, (Vector3)Registry.playerData[0]["position"]);
-		Host.Press(KeyCode.Keypad1); Host.Frame(); Host.Release(KeyCode.Keypad1);
+		Key("Keypad1");
 		Assert.Equal((Vector3)Registry.playerData[1]["position"], p.transform.position);
 		Assert.Equal("X", p.moveAxis);
-		Host.Press(KeyCode.KeypadPlus); Host.Frame(); Host.Release(KeyCode.KeypadPlus);
+		Key("KeypadPlus");
 		Assert.Equal(2, Registry.activeSavePos);
 		Assert.Equal((Vector3)Registry.playerData[2]["position"], p.transform.position);
-		string log = Game.Log(() => { Host.Press(KeyCode.G); Host.Frame(); });
+		string log = Game.Log(() => Key("G"));
 		Assert.Contains("playerData[index].Add (\"moveAxis\", \"X\");", log);
 		p.resetPlayerData();
 		Assert.Equal(Vector3.zero, p.transform.position);
