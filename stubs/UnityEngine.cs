@@ -61,6 +61,11 @@ namespace UnityEngine {
 				foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
 					if (t != null && GetComponent(t) == null) AddComponent(t);
 			Component c = (Component)Activator.CreateInstance(type);
+			// As the serializer does: a script's serialized field of a [Serializable] class is never null.
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if (f.GetValue(c) == null && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType.Assembly == type.Assembly
+					&& (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					f.SetValue(c, Activator.CreateInstance(f.FieldType));
 			c.gameObject = this;
 			components.Add(c);
 			Host.Added(c);
