@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Progress and settings kept in PlayerPrefs, one key per value (arrays: one key per entry).
 /// The purchase receipt is written only by the billing listener; LoadData just checks it.
+/// The chosen player is not kept: menu02 sets it and the menu loads the saves again after it.
 /// </summary>
 public static class SaveManager {
 
@@ -19,7 +20,6 @@ public static class SaveManager {
 		Registry.audioOn = PlayerPrefs.GetInt("audioOn", Registry.audioOn ? 1 : 0) == 1;
 		Registry.showControls = PlayerPrefs.GetInt("showControls", Registry.showControls ? 1 : 0) == 1;
 		Registry.currentQuality = PlayerPrefs.GetInt("currentQuality", Registry.currentQuality);
-		Registry.active_player_id = PlayerPrefs.GetInt("active_player_id", Registry.active_player_id);
 		Registry.nupirkta = PlayerPrefs.GetString(pirkimoIndeksas, "") == PIRKIMO_KVITAS ? "taip" : "ne";
 	}
 
@@ -31,7 +31,6 @@ public static class SaveManager {
 		PlayerPrefs.SetInt("audioOn", Registry.audioOn ? 1 : 0);
 		PlayerPrefs.SetInt("showControls", Registry.showControls ? 1 : 0);
 		PlayerPrefs.SetInt("currentQuality", Registry.currentQuality);
-		PlayerPrefs.SetInt("active_player_id", Registry.active_player_id);
 	}
 
 	// New game: only the first level open, no stars; then saved.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,9 +30,14 @@ public class ScreenTests {
 	}
 
 	static MenuScene Menu () {
-		MenuScene m = null;
-		Game.Scene(() => {
-			m = Game.Obj("MenuScene").AddComponent<MenuScene>();
+		Game.Scene(MenuObjects);
+		Host.Frame();
+		return menu;
+	}
+
+	static MenuScene menu;
+	static void MenuObjects () {
+			MenuScene m = menu = Game.Obj("MenuScene").AddComponent<MenuScene>();
 			m.gallery_demo = Gallery(4);
 			m.gallery_full = Gallery(10);
 			m.lockIcon = Game.Obj("Lock");
@@ -42,12 +48,38 @@ public class ScreenTests {
 			Button("Play");
 			Button("Choose");
 			Game.Obj("MenuGUI2").AddComponent<MenuGUI2>();
+	}
+
+	static ReklamaScene Reklama () {
+		ReklamaScene r = null;
+		Game.Scene(() => {
+			r = Game.Obj("ReklamaScene").AddComponent<ReklamaScene>();
+			r.soundBgFx = Sound(0.8f);
+			r.soundBgMusic = Sound(0.5f);
+			r.loadingLabel = Game.Obj("Loading");
+			Listener();
+			foreach (string b in new[] { "Close", "Buy", "BuyFull" }) Button(b);
 		});
 		Host.Frame();
-		return m;
+		return r;
+	}
+
+	static GameObject Sound (float volume) {
+		AudioSource a = Game.Obj("Sound").AddComponent<AudioSource>();
+		a.volume = volume;
+		a.Play();
+		return a.gameObject;
 	}
 
 	static GameObject Listener () { return Game.Obj("Billing").AddComponent<GooIABEventListener>().gameObject; }
+
+	// A new run of the program on the same device: every static back at launch, the saves kept.
+	static void Restart () {
+		var prefs = (Dictionary<string, object>)typeof(PlayerPrefs).GetField("values", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		var kept = new Dictionary<string, object>(prefs);
+		Game.Reset();
+		foreach (var kv in kept) prefs[kv.Key] = kv.Value;
+	}
 
 	// ---- input ----
 
@@ -69,7 +101,7 @@ public class ScreenTests {
 	public void LevelSelect () {
 		PlayerPrefs.SetInt("levelLocked1", 1);
 		PlayerPrefs.SetInt("levelStars1", 2);
-		PlayerPrefs.SetInt("active_player_id", 2);
+		Registry.active_player_id = 2;
 		MenuScene m = Menu();
 		Assert.Equal(Registry.MIESTAS_INDEX, Registry.sceneIndex);
 		Assert.Same(m.gallery_demo, m.gallery);
@@ -90,6 +122,12 @@ public class ScreenTests {
 
 	[Fact]
 	public void PlayerSelect () {
+		// A former run left its saves, with player 2 chosen then.
+		Registry.sceneIndex = Registry.SACHTA_INDEX;
+		Registry.active_player_id = 2;
+		Menu();
+		Restart();
+		Host.sceneBuilder = level => MenuObjects();
 		GameObject cam = null;
 		Game.Scene(() => {
 			GameObject[] chars = Row("Character", 3);
@@ -111,6 +149,160 @@ public class ScreenTests {
 		Host.Seconds(1f);
 		Assert.Equal("menu", Application.loadedLevelName);
 		Assert.Equal("ne", Registry.nupirkta);
+		Host.Frame();
+		Assert.True(menu.players[1].activeInHierarchy);
 		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void PurchaseScreen () {
+		ReklamaScene r = Reklama();
+		AudioSource fx = r.soundBgFx.audio, music = r.soundBgMusic.audio;
+		Tap("Buy");
+		Assert.Null(GoogleIAB.lastRequest);
+		Key(KeyCode.Q);
+		Host.Seconds(0.5f);
+		Assert.InRange(music.volume, 0.2f, 0.3f);
+		Host.Seconds(0.6f);
+		Assert.InRange(fx.volume, 0f, 0.2f);
+		Assert.Equal("menu", Application.loadedLevelName);
+		Assert.Equal("ne", Registry.nupirkta);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void BillingAnswers () {
+		Game.Scene(() => Listener());
+		GoogleIABManager.RaiseBillingNotSupported("none");
+		Assert.False(Registry.isBillingSupported);
+		GoogleIABManager.RaiseBillingSupported();
+		Assert.True(Registry.isBillingSupported);
+		Assert.Equal("queryInventory full_version", GoogleIAB.lastRequest);
+		Assert.Equal("ne", Registry.nupirkta);
+		GoogleIABManager.RaiseQueryInventorySucceeded(new List<GooglePurchase> { new GooglePurchase { productId = "full_version" } }, new List<GoogleSkuInfo>());
+		Assert.Equal("taip", Registry.nupirkta);
+		GoogleIAB.lastRequest = null;
+		GoogleIABManager.RaiseBillingSupported();
+		Assert.Null(GoogleIAB.lastRequest);
+		Assert.Equal(SaveManager.PIRKIMO_KVITAS, PlayerPrefs.GetString(SaveManager.pirkimoIndeksas));
+		Game.Reset();
+		Game.Scene(() => Listener());
+		GoogleIABManager.RaisePurchaseSucceeded(new GooglePurchase { productId = "full_version" });
+		Assert.Equal("taip", Registry.nupirkta);
+		Host.Frame();
+		Assert.Equal("menu", Application.loadedLevelName);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void Saves () {
+		Registry.sceneIndex = Registry.SACHTA_INDEX;
+		Registry.levelStars[1] = 3;
+		Registry.levelLocked[2] = 1;
+		Registry.audioOn = false;
+		Menu();
+		Restart();
+		Menu();
+		Assert.Equal(3, Registry.levelStars[1]);
+		Assert.Equal(1, Registry.levelLocked[2]);
+		Assert.False(Registry.audioOn);
+		Assert.DoesNotContain("Reset", Host.guiTexts);
+		Registry.bandymai = "Vector3.one";
+		Host.Click("Reset");
+		Host.Frame();
+		Restart();
+		SaveManager.LoadData();
+		Assert.Equal(new[] { 1, 0, 0 }, Registry.levelLocked.Take(3));
+		Assert.All(Registry.levelStars, s => Assert.Equal(0, s));
+		Assert.Empty(Host.errors);
+	}
+
+	// ---- the rules these jobs rest on ----
+
+	[Fact]
+	public void LockedLevelAndDebugSwitch () {
+		MenuScene m = Menu();
+		Key(KeyCode.RightArrow);
+		Host.Seconds(0.3f);
+		Assert.True(m.lockIcon.activeInHierarchy);
+		Key(KeyCode.Return);
+		Tap("Play");
+		Host.Seconds(1f);
+		Assert.Equal("", Application.loadedLevelName);
+		Registry.bandymai = "Vector3.one";
+		Key(KeyCode.Return);
+		Host.Seconds(1f);
+		Assert.Equal("level1", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void FullGalleryThumbnailToLevel () {
+		PlayerPrefs.SetString(SaveManager.pirkimoIndeksas, SaveManager.PIRKIMO_KVITAS);
+		PlayerPrefs.SetInt("levelStars2", 1);
+		MenuScene m = Menu();
+		Assert.Same(m.gallery_full, m.gallery);
+		for (int i = 0; i < 3; i++) Key(KeyCode.RightArrow);
+		Host.Seconds(0.3f);
+		Assert.False(m.lockIcon.activeInHierarchy);
+		Tap("Play");
+		Host.Seconds(1f);
+		Assert.Equal("level4", Application.loadedLevelName);
+		Assert.Equal(3, Thumbnail(Menu()));
+	}
+
+	[Fact]
+	public void StarForCount () {
+		PlayerPrefs.SetInt("levelStars0", 3);
+		MenuScene m = Menu();
+		Assert.Equal(2, StarShown(m));
+		Key(KeyCode.RightArrow);
+		Host.Seconds(0.3f);
+		Assert.Equal(-1, StarShown(m));
+	}
+
+	[Fact]
+	public void PurchaseOnlyWhereSupportedAndStillUnbought () {
+		Reklama();
+		Tap("BuyFull");
+		Assert.Null(GoogleIAB.lastRequest);
+		GoogleIABManager.RaiseBillingSupported();
+		Tap("BuyFull");
+		Assert.Equal("purchaseProduct full_version", GoogleIAB.lastRequest);
+		GoogleIAB.lastRequest = null;
+		Key(KeyCode.Return);
+		Assert.Equal("purchaseProduct full_version", GoogleIAB.lastRequest);
+		Host.Seconds(1f);
+		Restart();
+		SaveManager.LoadData();
+		Assert.Equal("ne", Registry.nupirkta);
+	}
+
+	[Fact]
+	public void ReceiptAloneMakesBought () {
+		Registry.nupirkta = "taip";
+		SaveManager.SaveData();
+		Restart();
+		MenuScene m = Menu();
+		Assert.Equal("ne", Registry.nupirkta);
+		Assert.Same(m.gallery_demo, m.gallery);
+		PlayerPrefs.SetString(SaveManager.pirkimoIndeksas, "taip");
+		Restart();
+		SaveManager.LoadData();
+		Assert.Equal("ne", Registry.nupirkta);
+		PlayerPrefs.SetString(SaveManager.pirkimoIndeksas, SaveManager.PIRKIMO_KVITAS);
+		Restart();
+		m = Menu();
+		Assert.Equal("taip", Registry.nupirkta);
+		Assert.Same(m.gallery_full, m.gallery);
+	}
+
+	[Fact]
+	public void StartedFadeOutIgnoresSecondPress () {
+		Menu();
+		Tap("Play");
+		Tap("Choose");
+		Key(KeyCode.C);
+		Host.Seconds(1f);
+		Assert.Equal("level0", Application.loadedLevelName);
 	}
 }
