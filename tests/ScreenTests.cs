@@ -35,19 +35,20 @@ public class ScreenTests {
 		return menu;
 	}
 
+	// The level select as the "menu" scene holds it (also the scene builder's answer to LoadLevel("menu")).
 	static MenuScene menu;
 	static void MenuObjects () {
-			MenuScene m = menu = Game.Obj("MenuScene").AddComponent<MenuScene>();
-			m.gallery_demo = Gallery(4);
-			m.gallery_full = Gallery(10);
-			m.lockIcon = Game.Obj("Lock");
-			m.loadingLabel = Game.Obj("Loading");
-			m.stars = Row("Star", 3);
-			m.players = Row("Preview", 3);
-			for (int i = 0; i < 11; i++) m.scenes[i] = "level" + i;
-			Button("Play");
-			Button("Choose");
-			Game.Obj("MenuGUI2").AddComponent<MenuGUI2>();
+		MenuScene m = menu = Game.Obj("MenuScene").AddComponent<MenuScene>();
+		m.gallery_demo = Gallery(4);
+		m.gallery_full = Gallery(10);
+		m.lockIcon = Game.Obj("Lock");
+		m.loadingLabel = Game.Obj("Loading");
+		m.stars = Row("Star", 3);
+		m.players = Row("Preview", 3);
+		for (int i = 0; i < 11; i++) m.scenes[i] = "level" + i;
+		Button("Play");
+		Button("Choose");
+		Game.Obj("MenuGUI2").AddComponent<MenuGUI2>();
 	}
 
 	static ReklamaScene Reklama () {
@@ -114,6 +115,7 @@ public class ScreenTests {
 		Assert.Equal(1, StarShown(m));
 		Assert.False(m.lockIcon.activeInHierarchy);
 		Tap("Play");
+		Key(KeyCode.C);
 		Host.Seconds(1f);
 		Assert.Equal("level1", Application.loadedLevelName);
 		Assert.Equal(1, Registry.sceneIndex);
@@ -298,11 +300,15 @@ public class ScreenTests {
 
 	[Fact]
 	public void StartedFadeOutIgnoresSecondPress () {
+		PlayerPrefs.SetInt("levelLocked1", 1);
 		Menu();
-		Tap("Play");
-		Tap("Choose");
+		Key(KeyCode.RightArrow);
+		Host.Seconds(0.3f);
 		Key(KeyCode.C);
+		Tap("Play");
+		Key(KeyCode.Return);
 		Host.Seconds(1f);
-		Assert.Equal("level0", Application.loadedLevelName);
+		Assert.Equal("menu02", Application.loadedLevelName);
+		Assert.Equal(Registry.MIESTAS_INDEX, Registry.sceneIndex);
 	}
 }
