@@ -65,4 +65,79 @@ public class CommandTests {
 		Assert.False(On(sound.gameObject));
 		Assert.Empty(Host.errors);
 	}
+
+	static Rotate Gear (float timeSec) { Rotate r = Add<Rotate>("Gear"); r.timeSec = new Vector3(timeSec, 0, 0); r.play = false; return r; }
+	static GameObject Body (string name, float y) { GameObject g = Game.Box(name, new Vector3(0, y, 5), Vector3.one); g.AddComponent<Rigidbody>(); return g; }
+
+	[Fact]
+	public void CommandObjects () {
+		Door door = null; Motor motor = null; Grip grip = null; Sound sound = null; Trap trap = null;
+		Wall wall = null; Block block = null; Destroyer destroyer = null; Disabler disabler = null;
+		GameObject[] t = new GameObject[3];
+		BotCtrl player = Level(() => {
+			door = Add<Door>("Door");
+			door.gameObject.AddComponent<CommandData>().rotation = new Vector3(0, 90, 0);
+			motor = Add<Motor>("Motor");
+			motor.gameObject.AddComponent<CommandData>().position = new Vector3(2, 0, 0);
+			motor.gears = new[] { Gear(2).gameObject };
+			grip = Add<Animator>("Grip").gameObject.AddComponent<Grip>();
+			sound = Snd("Sound").AddComponent<Sound>();
+			trap = Add<Trap>("Trap", 1);
+			wall = Game.Box("Wall", new Vector3(0, 0, 9), Vector3.one).AddComponent<Wall>();
+			block = Game.Box("Block", new Vector3(0, 0, 9), Vector3.one).AddComponent<Block>();
+			for (int i = 0; i < 3; i++) t[i] = Game.Obj("T" + i);
+			t[2].SetActive(false);
+			destroyer = Add<Destroyer>("Destroyer");
+			destroyer.targets = new[] { t[0] };
+			disabler = Add<Disabler>("Disabler");
+			disabler.targets = new[] { t[1] };
+			EnableObj enabler = Add<EnableObj>("EnableObj");
+			enabler.delayTime = 1;
+			enabler.targets = new[] { t[2] };
+		});
+		Host.Frame();
+		trap.SendMessage("OnCollisionEnter", new Collision { collider = player.collider });
+		Assert.Same(trap.gameObject, player.dependTarget);
+		Send(door, "Open"); Send(motor, "Open"); Send(grip, "Switch"); Send(sound, "Play"); Send(trap, "Deactivate");
+		Send(wall, "Disable"); Send(block, "Disable"); Send(destroyer, "Disable"); Send(disabler, "Kill");
+		Host.Frame();
+		Assert.True(player.isHit);
+		trap.SendMessage("OnCollisionEnter", new Collision { collider = player.collider });
+		Assert.Null(player.dependTarget);
+		Assert.True(motor.gears[0].GetComponent<Rotate>().play);
+		Assert.False(t[2].activeInHierarchy);
+		Host.Seconds(1.2f);
+		Assert.Equal(90f, door.transform.eulerAngles.y, 2);
+		Assert.Equal(2f, motor.transform.position.x, 3);
+		Assert.False(motor.gears[0].GetComponent<Rotate>().play);
+		Assert.True(grip.GetComponent<Animator>().GetBool("On"));
+		Assert.True(On(sound.gameObject));
+		Assert.False(wall.gameObject.activeInHierarchy);
+		Assert.True(block.collider.isTrigger);
+		Assert.False(t[0].activeInHierarchy);
+		Assert.True(t[1] == null);
+		Assert.True(t[2].activeInHierarchy);
+		Send(wall, "Switch"); Send(sound, "Switch"); Send(destroyer, "Enable");
+		Host.Frame();
+		Assert.True(wall.gameObject.activeInHierarchy);
+		Assert.False(On(sound.gameObject));
+		Assert.True(t[0].activeInHierarchy);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void DoorSoundOnChange () {
+		Door door = null;
+		Game.Scene(() => {
+			door = Snd("Door").AddComponent<Door>();
+			door.gameObject.AddComponent<CommandData>().position = Vector3.up;
+		});
+		string[] commands = { "Open", "Open", "Close", "Close", "Switch" };
+		for (int i = 0; i < commands.Length; i++) {
+			door.audio.Stop();
+			Send(door, commands[i]);
+			Host.Frame();
+			Assert.Equal(i % 2 == 0, On(door.gameObject));
+		}
+	}
 }
