@@ -140,4 +140,70 @@ public class CommandTests {
 			Assert.Equal(i % 2 == 0, On(door.gameObject));
 		}
 	}
+
+	[Fact]
+	public void MotorGears () {
+		Motor motor = null;
+		Rotate gear = null;
+		Game.Scene(() => {
+			motor = Add<Motor>("Motor");
+			motor.gameObject.AddComponent<CommandData>().position = Vector3.up;
+			gear = Gear(3);
+			motor.gears = new[] { gear.gameObject };
+		});
+		foreach (int direction in new[] { 1, -1 }) {
+			Send(motor, direction > 0 ? "Open" : "Close");
+			Host.Frames(2);
+			Assert.True(gear.play);
+			Assert.Equal(3f * direction, gear.timeSec.x);
+			Quaternion turn = gear.transform.rotation;
+			Host.Frame();
+			Assert.NotEqual(turn, gear.transform.rotation);
+			Host.Seconds(1);
+			Assert.Equal(direction > 0 ? 1f : 0f, motor.transform.position.y, 3);
+			Assert.False(gear.play);
+		}
+	}
+
+	[Fact]
+	public void AnimationFlags () {
+		foreach (Type type in new[] { typeof(Destroyer), typeof(Disabler) }) {
+			Game.Reset();
+			GameObject target = null;
+			Component c = null;
+			Game.Scene(() => {
+				target = Game.Obj("Target");
+				c = Game.Obj("Flags").AddComponent(type);
+				type.GetField("controlFromAnimation").SetValue(c, true);
+				type.GetField("targets").SetValue(c, new[] { target });
+			});
+			Host.Frame();
+			Set(c, "_disable", true);
+			Host.Frame();
+			Assert.False(target.activeInHierarchy);
+			Set(c, "_disable", false);
+			Host.Frame();
+			Assert.True(target.activeInHierarchy);
+			Set(c, "_kill", true);
+			Host.Frames(2);
+			Assert.True(target == null);
+		}
+	}
+
+	[Fact]
+	public void BlockTrigger () {
+		Block block = null;
+		Game.Scene(() => {
+			block = Game.Box("Block", Vector3.zero, Vector3.one).AddComponent<Block>();
+			Set(block, "_enabled", false);
+		});
+		Host.Frame();
+		Assert.True(block.collider.isTrigger);
+		foreach (string command in new[] { "Enable", "Switch", "Switch" }) {
+			Send(block, command);
+			Host.Frame();
+			Assert.Equal(!block.enabled, block.collider.isTrigger);
+		}
+		Assert.False(block.collider.isTrigger);
+	}
 }
