@@ -206,4 +206,55 @@ public class CommandTests {
 		}
 		Assert.False(block.collider.isTrigger);
 	}
+
+	[Fact]
+	public void SoundFade () {
+		Action_MiskasSound_01 action = null;
+		Game.Scene(() => {
+			action = Add<Action_MiskasSound_01>("Action");
+			action.soundBgMusic = Snd("Music", 0.6f);
+			action.soundRun = Snd("Run", 0.8f);
+		});
+		Host.Frame();
+		action.soundRun.audio.Play();
+		Send(action, "Execute");
+		Host.Seconds(3.1f);
+		Assert.True(On(action.soundBgMusic) && action.soundBgMusic.audio.volume < 0.1f);
+		Assert.InRange(action.soundRun.audio.volume, 0.01f, 0.1f);
+		Host.Seconds(0.4f);
+		Assert.False(On(action.soundRun));
+		Host.Seconds(3.5f);
+		Assert.Equal(0.6f, action.soundBgMusic.audio.volume);
+		Assert.True(On(action.soundBgMusic));
+	}
+
+	[Fact]
+	public void OlaPitDrop () {
+		BaseAction[] pits = new BaseAction[2];
+		GameObject[] boxes = new GameObject[2];
+		GameObject wall = null, old = null;
+		Game.Scene(() => {
+			Action_OlaPit_11 p11 = Add<Action_OlaPit_11>("Pit11");
+			Action_OlaPit_12 p12 = Add<Action_OlaPit_12>("Pit12");
+			p11.boxToSwap = boxes[0] = Body("Box11", 1);
+			p12.boxToSwap = boxes[1] = Body("Box12", 1);
+			p11.wall = wall = Game.Obj("Wall");
+			p12.wallToDisable = old = Game.Obj("Old");
+			pits = new BaseAction[] { p11, p12 };
+		});
+		Host.Frame();
+		Assert.False(boxes[0].activeInHierarchy || boxes[1].activeInHierarchy || wall.activeInHierarchy);
+		foreach (BaseAction pit in pits) Send(pit, "Execute");
+		Host.Frame();
+		Assert.Equal(4f, boxes[0].transform.position.y, 3);
+		Assert.Equal(2.5f, boxes[1].transform.position.y, 3);
+		Host.Seconds(0.5f);
+		foreach (GameObject box in boxes) {
+			Assert.True(box.activeInHierarchy && !box.collider && !box.rigidbody);
+			Assert.Equal(new Vector3(0, 1, 5), box.transform.position);
+		}
+		Assert.True(wall.activeInHierarchy);
+		Assert.False(old.activeInHierarchy || pits[0].gameObject.activeInHierarchy || pits[1].gameObject.activeInHierarchy);
+		Assert.Empty(Host.errors);
+	}
 }
