@@ -6,7 +6,7 @@ using Xunit;
 public class CommandTests {
 	public CommandTests () { Game.Reset(); }
 
-	static T Add<T> (string name, float y = 0) where T : Component { return Game.Obj(name, new Vector3(0, y, 0)).AddComponent<T>(); }
+	static T Add<T> (string name, float x = 0) where T : Component { return Game.Obj(name, new Vector3(x, 0, 0)).AddComponent<T>(); }
 	static GameObject Snd (string name, float volume = 1) { GameObject g = Game.Obj(name); g.AddComponent<AudioSource>().volume = volume; return g; }
 	static bool On (GameObject g) { return g.audio.isPlaying; }
 	static void Send (Component c, string command) { ((CallaNixObject)c).ExecuteCommand(command); }
@@ -82,7 +82,7 @@ public class CommandTests {
 			motor.gears = new[] { Gear(2).gameObject };
 			grip = Add<Animator>("Grip").gameObject.AddComponent<Grip>();
 			sound = Snd("Sound").AddComponent<Sound>();
-			trap = Add<Trap>("Trap", 1);
+			trap = Add<Trap>("Trap");
 			wall = Game.Box("Wall", new Vector3(0, 0, 9), Vector3.one).AddComponent<Wall>();
 			block = Game.Box("Block", new Vector3(0, 0, 9), Vector3.one).AddComponent<Block>();
 			for (int i = 0; i < 3; i++) t[i] = Game.Obj("T" + i);
@@ -255,6 +255,75 @@ public class CommandTests {
 		}
 		Assert.True(wall.activeInHierarchy);
 		Assert.False(old.activeInHierarchy || pits[0].gameObject.activeInHierarchy || pits[1].gameObject.activeInHierarchy);
+		Assert.Empty(Host.errors);
+	}
+
+	// An action with a sound object (volume 0.5) in each of its sound slots.
+	static T Act<T> () where T : BaseAction {
+		T a = Add<T>(typeof(T).Name);
+		foreach (FieldInfo f in typeof(T).GetFields()) if (f.Name.StartsWith("sound")) f.SetValue(a, Snd(f.Name, 0.5f));
+		return a;
+	}
+
+	[Fact]
+	public void ScriptedActions () {
+		Action_HrotorgSound_01 hrotorg = null; Action_MiskasSound_00 miskas = null; Action_PelkeSound_01 pelke = null; Action_PelkeSound_00 wake = null;
+		Action_OlaPit_0 pit = null; Action_PelkeFloor floor = null; Action_Start_Intro intro = null; BaseAction plain = null;
+		Meska bear = null, beaver = null;
+		InventoryItem key = null;
+		BotCtrl player = Level(() => {
+			hrotorg = Act<Action_HrotorgSound_01>(); miskas = Act<Action_MiskasSound_00>(); pelke = Act<Action_PelkeSound_01>(); wake = Act<Action_PelkeSound_00>();
+			intro = Add<Action_Start_Intro>("Intro"); plain = Add<BaseAction>("Plain");
+			pit = Add<Action_OlaPit_0>("Pit");
+			pit.box = Game.Obj("Box", new Vector3(0, 3, 0));
+			pit.boxToSwap = Game.Obj("Swap", new Vector3(0, 1, 0));
+			pit.wall = Game.Obj("PitWall");
+			bear = Add<Meska>("Bear", 50);
+			Add<Action_Miskas_Bear_WakeUp_10>("BearWakeUp").target = bear.gameObject;
+			beaver = Game.Obj("Beaver", new Vector3(-50, 0, 0)).AddComponent<Bebras>();
+			key = Game.Box("KeyPart", new Vector3(3, 0.5f, 0), Vector3.one).AddComponent<InventoryItem>();
+			key.collider.isTrigger = true;
+			key.gameObject.AddComponent<BebrasWakeUp>().target = beaver.transform;
+			floor = Add<Action_PelkeFloor>("Floor");
+			floor.keyPart = key.gameObject;
+			floor.boards = Add<Animator>("Boards").gameObject;
+			floor.wall = Game.Obj("FloorWall");
+			floor.wakeUpTrigger = wake.gameObject;
+		});
+		Host.Frame();
+		hrotorg.soundRun.audio.Play(); miskas.soundBgFx.audio.Play(); miskas.soundRun.audio.volume = 0; pelke.soundRoar.audio.Play();
+		foreach (Component c in new Component[] { hrotorg, miskas, pelke, pit, floor, intro, plain, bear, beaver })
+			if (c is BaseAction) Send(c, "Execute");
+		Send(GameObject.Find("BearWakeUp").GetComponent<BaseAction>(), "Execute");
+		string log = Game.Log(Host.Frame);
+		Assert.Contains("<BaseAction : Execute ()>", log);
+		Assert.True(On(hrotorg.soundBgFx) && On(hrotorg.soundNooo) && !On(hrotorg.soundChicken));
+		Assert.True(On(miskas.soundRun) && !On(miskas.soundBgFx) && !On(miskas.soundRoar));
+		Assert.Equal(0.5f, miskas.soundRun.audio.volume);
+		Assert.True(Registry.introIsPlaying && !intro.gameObject.activeInHierarchy);
+		Assert.True(!pit.box.activeInHierarchy && pit.boxToSwap.activeInHierarchy && pit.wall.activeInHierarchy);
+		Assert.Equal(3f, pit.boxToSwap.transform.position.y, 3);
+		Assert.True(floor.boards.GetComponent<Animator>().GetBool("destruct") && floor.wall.activeInHierarchy);
+		Host.Seconds(1.1f);
+		Assert.Equal(1f, pit.boxToSwap.transform.position.y, 3);
+		Assert.False(floor.wall.activeInHierarchy || floor.gameObject.activeInHierarchy || pit.gameObject.activeInHierarchy);
+		Assert.True(On(miskas.soundRoar));
+		Assert.True(bear.transform.position.x < 50 && beaver.transform.position.x > -50);
+		key.SendMessage("OnTriggerEnter", player.collider);
+		Host.Seconds(1.1f);
+		Assert.True(On(hrotorg.soundChicken) && !On(hrotorg.soundRun) && On(wake.soundRun));
+		Host.Seconds(1);
+		Assert.True(On(hrotorg.soundBgMusic) && !On(pelke.soundRoar) && !On(wake.soundRoar));
+		Host.Seconds(1);
+		Assert.True(On(wake.soundRoar) && !On(hrotorg.soundBreath));
+		Host.Seconds(2);
+		Assert.True(On(hrotorg.soundBreath) && On(pelke.soundBreath));
+		Send(plain, "Disable");
+		Host.Frame();
+		Send(plain, "Enable");
+		Assert.False(plain.gameObject.activeInHierarchy);
+		Host.Frame();
+		Assert.True(plain.gameObject.activeInHierarchy);
 		Assert.Empty(Host.errors);
 	}
 }
