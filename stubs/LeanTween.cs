@@ -14,9 +14,10 @@ public static class LeanTween {
 		return Add(go, time, optional, k => go.transform.position = from + (to - from) * k);
 	}
 
+	// Each angle turns the short way round, as LeanTween's rotate does (a door opened to -90 closes back by 90).
 	public static int rotate (GameObject go, Vector3 to, float time, Hashtable optional = null) {
 		Vector3 from = go.transform.eulerAngles;
-		return Add(go, time, optional, k => go.transform.eulerAngles = from + (to - from) * k);
+		return Add(go, time, optional, k => go.transform.eulerAngles = new Vector3(Mathf.LerpAngle(from.x, to.x, k), Mathf.LerpAngle(from.y, to.y, k), Mathf.LerpAngle(from.z, to.z, k)));
 	}
 
 	// Sends callOnUpdate(value) to go each step.

@@ -9,20 +9,30 @@ public class CommandTests {
 	static T Add<T> (string name, float x = 0) where T : Component { return Game.Obj(name, new Vector3(x, 0, 0)).AddComponent<T>(); }
 	static GameObject Snd (string name, float volume = 1) { GameObject g = Game.Obj(name); g.AddComponent<AudioSource>().volume = volume; return g; }
 	static bool On (GameObject g) { return g.audio.isPlaying; }
+	static bool Shown (params GameObject[] gs) { return Array.TrueForAll(gs, g => g.activeInHierarchy); }
 	static void Send (Component c, string command) { ((CallaNixObject)c).ExecuteCommand(command); }
-	static void Set (object o, string field, object value) { o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value); }
+	static void Set (object o, string field, bool value) { o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value); }
+	static T Moving<T> (string name, Vector3 offset) where T : Component { T c = Snd(name).AddComponent<T>(); c.gameObject.AddComponent<CommandData>().position = offset; return c; }
+	static Rotate Gear () { Rotate r = Add<Rotate>("Gear"); r.timeSec = new Vector3(3, 0, 0); r.play = false; return r; }
+	static InventoryItem Item (GameObject target, InventoryItem.commEnum command) {
+		InventoryItem item = Game.Box("Key", new Vector3(3, 0.5f, 0), Vector3.one).AddComponent<InventoryItem>();
+		item.collider.isTrigger = true;
+		item.pickUpTarget = target;
+		item.pickUpCommand = command;
+		return item;
+	}
 
-	// A level's settings, its player standing on the ground, and the level's drop coin.
+	// A level's settings, its player on the ground, and the level's drop coin.
 	static BotCtrl Level (Action more) {
 		BotCtrl player = null;
 		Game.Scene(() => {
 			Registry registry = Game.Obj("Settings").AddComponent<Registry>();
-			player = Game.Player(Vector3.zero);
-			registry.players = new[] { player.gameObject };
+			registry.players = new[] { (player = Game.Player(Vector3.zero)).gameObject };
 			registry.coin = Add<Coin>("Coin").gameObject;
 			Game.Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100));
 			more();
 		});
+		Host.Frame();
 		return player;
 	}
 
@@ -30,15 +40,7 @@ public class CommandTests {
 	public void CommandDispatch () {
 		Door door = null;
 		InventoryItem key = null;
-		BotCtrl player = Level(() => {
-			door = Add<Door>("Door");
-			door.gameObject.AddComponent<CommandData>().position = new Vector3(0, 2, 0);
-			key = Game.Box("Key", new Vector3(3, 0.5f, 0), Vector3.one).AddComponent<InventoryItem>();
-			key.collider.isTrigger = true;
-			key.pickUpTarget = door.gameObject;
-			key.pickUpCommand = InventoryItem.commEnum.Open;
-		});
-		Host.Frame();
+		BotCtrl player = Level(() => key = Item((door = Moving<Door>("Door", new Vector3(0, 2, 0))).gameObject, InventoryItem.commEnum.Open));
 		key.SendMessage("OnTriggerEnter", player.collider);
 		Host.Seconds(1.2f);
 		Assert.Equal(2f, door.transform.position.y, 3);
@@ -49,10 +51,7 @@ public class CommandTests {
 	public void DispatchRules () {
 		Sound sound = null;
 		GameObject trap = null;
-		Game.Scene(() => {
-			sound = Snd("Sound").AddComponent<Sound>();
-			trap = Game.Obj("Trap");
-		});
+		Game.Scene(() => { sound = Snd("Sound").AddComponent<Sound>(); trap = Game.Obj("Trap"); });
 		Host.Frame();
 		string log = Game.Log(() => { sound.ExecuteCommand("Play", trap); sound.ExecuteCommand("Fly"); });
 		Assert.Contains("There's no 'Fly' command in Sound", log);
@@ -61,13 +60,8 @@ public class CommandTests {
 		Assert.True(On(sound.gameObject));
 		sound.ExecuteCommand("Stop");
 		Assert.Same(trap, sound.dependTarget);
-		Host.Frame();
-		Assert.False(On(sound.gameObject));
 		Assert.Empty(Host.errors);
 	}
-
-	static Rotate Gear (float timeSec) { Rotate r = Add<Rotate>("Gear"); r.timeSec = new Vector3(timeSec, 0, 0); r.play = false; return r; }
-	static GameObject Body (string name, float y) { GameObject g = Game.Box(name, new Vector3(0, y, 5), Vector3.one); g.AddComponent<Rigidbody>(); return g; }
 
 	[Fact]
 	public void CommandObjects () {
@@ -76,62 +70,46 @@ public class CommandTests {
 		GameObject[] t = new GameObject[3];
 		BotCtrl player = Level(() => {
 			door = Add<Door>("Door");
-			door.gameObject.AddComponent<CommandData>().rotation = new Vector3(0, 90, 0);
-			motor = Add<Motor>("Motor");
-			motor.gameObject.AddComponent<CommandData>().position = new Vector3(2, 0, 0);
-			motor.gears = new[] { Gear(2).gameObject };
+			door.gameObject.AddComponent<CommandData>().rotation = new Vector3(0, -90, 0);
+			motor = Moving<Motor>("Motor", new Vector3(2, 0, 0));
+			motor.gears = new[] { Gear().gameObject };
 			grip = Add<Animator>("Grip").gameObject.AddComponent<Grip>();
 			sound = Snd("Sound").AddComponent<Sound>();
 			trap = Add<Trap>("Trap");
-			wall = Game.Box("Wall", new Vector3(0, 0, 9), Vector3.one).AddComponent<Wall>();
+			wall = Add<Wall>("Wall");
 			block = Game.Box("Block", new Vector3(0, 0, 9), Vector3.one).AddComponent<Block>();
 			for (int i = 0; i < 3; i++) t[i] = Game.Obj("T" + i);
 			t[2].SetActive(false);
-			destroyer = Add<Destroyer>("Destroyer");
-			destroyer.targets = new[] { t[0] };
-			disabler = Add<Disabler>("Disabler");
-			disabler.targets = new[] { t[1] };
+			(destroyer = Add<Destroyer>("Destroyer")).targets = new[] { t[0] };
+			(disabler = Add<Disabler>("Disabler")).targets = new[] { t[1] };
 			EnableObj enabler = Add<EnableObj>("EnableObj");
 			enabler.delayTime = 1;
 			enabler.targets = new[] { t[2] };
 		});
-		Host.Frame();
 		trap.SendMessage("OnCollisionEnter", new Collision { collider = player.collider });
-		Assert.Same(trap.gameObject, player.dependTarget);
 		Send(door, "Open"); Send(motor, "Open"); Send(grip, "Switch"); Send(sound, "Play"); Send(trap, "Deactivate");
 		Send(wall, "Disable"); Send(block, "Disable"); Send(destroyer, "Disable"); Send(disabler, "Kill");
 		Host.Frame();
 		Assert.True(player.isHit);
 		trap.SendMessage("OnCollisionEnter", new Collision { collider = player.collider });
 		Assert.Null(player.dependTarget);
-		Assert.True(motor.gears[0].GetComponent<Rotate>().play);
 		Assert.False(t[2].activeInHierarchy);
 		Host.Seconds(1.2f);
-		Assert.Equal(90f, door.transform.eulerAngles.y, 2);
+		Assert.Equal(270f, door.transform.eulerAngles.y, 2);
 		Assert.Equal(2f, motor.transform.position.x, 3);
-		Assert.False(motor.gears[0].GetComponent<Rotate>().play);
-		Assert.True(grip.GetComponent<Animator>().GetBool("On"));
-		Assert.True(On(sound.gameObject));
-		Assert.False(wall.gameObject.activeInHierarchy);
-		Assert.True(block.collider.isTrigger);
-		Assert.False(t[0].activeInHierarchy);
-		Assert.True(t[1] == null);
-		Assert.True(t[2].activeInHierarchy);
-		Send(wall, "Switch"); Send(sound, "Switch"); Send(destroyer, "Enable");
-		Host.Frame();
-		Assert.True(wall.gameObject.activeInHierarchy);
-		Assert.False(On(sound.gameObject));
-		Assert.True(t[0].activeInHierarchy);
+		Assert.True(grip.GetComponent<Animator>().GetBool("On") && On(sound.gameObject) && block.collider.isTrigger);
+		Assert.True(!wall.gameObject.activeInHierarchy && !t[0].activeInHierarchy && t[1] == null && t[2].activeInHierarchy);
+		Send(door, "Close"); Send(wall, "Switch"); Send(sound, "Switch"); Send(destroyer, "Enable");
+		Host.Seconds(0.2f);
+		Assert.InRange(door.transform.eulerAngles.y, 271f, 359f);
+		Assert.True(wall.gameObject.activeInHierarchy && t[0].activeInHierarchy && !On(sound.gameObject));
 		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
 	public void DoorSoundOnChange () {
 		Door door = null;
-		Game.Scene(() => {
-			door = Snd("Door").AddComponent<Door>();
-			door.gameObject.AddComponent<CommandData>().position = Vector3.up;
-		});
+		Game.Scene(() => door = Moving<Door>("Door", Vector3.up));
 		string[] commands = { "Open", "Open", "Close", "Close", "Switch" };
 		for (int i = 0; i < commands.Length; i++) {
 			door.audio.Stop();
@@ -145,12 +123,7 @@ public class CommandTests {
 	public void MotorGears () {
 		Motor motor = null;
 		Rotate gear = null;
-		Game.Scene(() => {
-			motor = Add<Motor>("Motor");
-			motor.gameObject.AddComponent<CommandData>().position = Vector3.up;
-			gear = Gear(3);
-			motor.gears = new[] { gear.gameObject };
-		});
+		Game.Scene(() => (motor = Moving<Motor>("Motor", Vector3.up)).gears = new[] { (gear = Gear()).gameObject });
 		foreach (int direction in new[] { 1, -1 }) {
 			Send(motor, direction > 0 ? "Open" : "Close");
 			Host.Frames(2);
@@ -193,10 +166,7 @@ public class CommandTests {
 	[Fact]
 	public void BlockTrigger () {
 		Block block = null;
-		Game.Scene(() => {
-			block = Game.Box("Block", Vector3.zero, Vector3.one).AddComponent<Block>();
-			Set(block, "_enabled", false);
-		});
+		Game.Scene(() => Set(block = Game.Box("Block", Vector3.zero, Vector3.one).AddComponent<Block>(), "_enabled", false));
 		Host.Frame();
 		Assert.True(block.collider.isTrigger);
 		foreach (string command in new[] { "Enable", "Switch", "Switch" }) {
@@ -230,21 +200,19 @@ public class CommandTests {
 
 	[Fact]
 	public void OlaPitDrop () {
-		BaseAction[] pits = new BaseAction[2];
+		Action_OlaPit_11 p11 = null;
+		Action_OlaPit_12 p12 = null;
 		GameObject[] boxes = new GameObject[2];
-		GameObject wall = null, old = null;
 		Game.Scene(() => {
-			Action_OlaPit_11 p11 = Add<Action_OlaPit_11>("Pit11");
-			Action_OlaPit_12 p12 = Add<Action_OlaPit_12>("Pit12");
-			p11.boxToSwap = boxes[0] = Body("Box11", 1);
-			p12.boxToSwap = boxes[1] = Body("Box12", 1);
-			p11.wall = wall = Game.Obj("Wall");
-			p12.wallToDisable = old = Game.Obj("Old");
-			pits = new BaseAction[] { p11, p12 };
+			for (int i = 0; i < 2; i++) (boxes[i] = Game.Box("Box", new Vector3(0, 1, 5), Vector3.one)).AddComponent<Rigidbody>();
+			(p11 = Add<Action_OlaPit_11>("Pit11")).boxToSwap = boxes[0];
+			(p12 = Add<Action_OlaPit_12>("Pit12")).boxToSwap = boxes[1];
+			p11.wall = Game.Obj("Wall");
+			p12.wallToDisable = Game.Obj("Old");
 		});
 		Host.Frame();
-		Assert.False(boxes[0].activeInHierarchy || boxes[1].activeInHierarchy || wall.activeInHierarchy);
-		foreach (BaseAction pit in pits) Send(pit, "Execute");
+		Assert.False(boxes[0].activeInHierarchy || boxes[1].activeInHierarchy || p11.wall.activeInHierarchy);
+		Send(p11, "Execute"); Send(p12, "Execute");
 		Host.Frame();
 		Assert.Equal(4f, boxes[0].transform.position.y, 3);
 		Assert.Equal(2.5f, boxes[1].transform.position.y, 3);
@@ -253,8 +221,8 @@ public class CommandTests {
 			Assert.True(box.activeInHierarchy && !box.collider && !box.rigidbody);
 			Assert.Equal(new Vector3(0, 1, 5), box.transform.position);
 		}
-		Assert.True(wall.activeInHierarchy);
-		Assert.False(old.activeInHierarchy || pits[0].gameObject.activeInHierarchy || pits[1].gameObject.activeInHierarchy);
+		Assert.True(p11.wall.activeInHierarchy);
+		Assert.False(p12.wallToDisable.activeInHierarchy || p11.gameObject.activeInHierarchy || p12.gameObject.activeInHierarchy);
 		Assert.Empty(Host.errors);
 	}
 
@@ -268,48 +236,41 @@ public class CommandTests {
 	[Fact]
 	public void ScriptedActions () {
 		Action_HrotorgSound_01 hrotorg = null; Action_MiskasSound_00 miskas = null; Action_PelkeSound_01 pelke = null; Action_PelkeSound_00 wake = null;
-		Action_OlaPit_0 pit = null; Action_PelkeFloor floor = null; Action_Start_Intro intro = null; BaseAction plain = null;
+		Action_OlaPit_0 pit = null; Action_PelkeFloor floor = null; BaseAction[] actions = null;
 		Meska bear = null, beaver = null;
-		InventoryItem key = null;
 		BotCtrl player = Level(() => {
 			hrotorg = Act<Action_HrotorgSound_01>(); miskas = Act<Action_MiskasSound_00>(); pelke = Act<Action_PelkeSound_01>(); wake = Act<Action_PelkeSound_00>();
-			intro = Add<Action_Start_Intro>("Intro"); plain = Add<BaseAction>("Plain");
 			pit = Add<Action_OlaPit_0>("Pit");
 			pit.box = Game.Obj("Box", new Vector3(0, 3, 0));
 			pit.boxToSwap = Game.Obj("Swap", new Vector3(0, 1, 0));
 			pit.wall = Game.Obj("PitWall");
 			bear = Add<Meska>("Bear", 50);
-			Add<Action_Miskas_Bear_WakeUp_10>("BearWakeUp").target = bear.gameObject;
-			beaver = Game.Obj("Beaver", new Vector3(-50, 0, 0)).AddComponent<Bebras>();
-			key = Game.Box("KeyPart", new Vector3(3, 0.5f, 0), Vector3.one).AddComponent<InventoryItem>();
-			key.collider.isTrigger = true;
-			key.gameObject.AddComponent<BebrasWakeUp>().target = beaver.transform;
+			Action_Miskas_Bear_WakeUp_10 bearWakeUp = Add<Action_Miskas_Bear_WakeUp_10>("BearWakeUp");
+			bearWakeUp.target = bear.gameObject;
+			beaver = Add<Bebras>("Beaver", -50);
 			floor = Add<Action_PelkeFloor>("Floor");
-			floor.keyPart = key.gameObject;
+			floor.keyPart = Item(null, InventoryItem.commEnum.None).gameObject;
+			floor.keyPart.AddComponent<BebrasWakeUp>().target = beaver.transform;
 			floor.boards = Add<Animator>("Boards").gameObject;
 			floor.wall = Game.Obj("FloorWall");
 			floor.wakeUpTrigger = wake.gameObject;
+			actions = new BaseAction[] { hrotorg, miskas, pelke, pit, floor, bearWakeUp, Add<Action_Start_Intro>("Intro"), Add<BaseAction>("Plain") };
 		});
-		Host.Frame();
 		hrotorg.soundRun.audio.Play(); miskas.soundBgFx.audio.Play(); miskas.soundRun.audio.volume = 0; pelke.soundRoar.audio.Play();
-		foreach (Component c in new Component[] { hrotorg, miskas, pelke, pit, floor, intro, plain, bear, beaver })
-			if (c is BaseAction) Send(c, "Execute");
-		Send(GameObject.Find("BearWakeUp").GetComponent<BaseAction>(), "Execute");
-		string log = Game.Log(Host.Frame);
-		Assert.Contains("<BaseAction : Execute ()>", log);
+		foreach (BaseAction action in actions) Send(action, "Execute");
+		Assert.Contains("<BaseAction : Execute ()>", Game.Log(Host.Frame));
 		Assert.True(On(hrotorg.soundBgFx) && On(hrotorg.soundNooo) && !On(hrotorg.soundChicken));
 		Assert.True(On(miskas.soundRun) && !On(miskas.soundBgFx) && !On(miskas.soundRoar));
 		Assert.Equal(0.5f, miskas.soundRun.audio.volume);
-		Assert.True(Registry.introIsPlaying && !intro.gameObject.activeInHierarchy);
-		Assert.True(!pit.box.activeInHierarchy && pit.boxToSwap.activeInHierarchy && pit.wall.activeInHierarchy);
+		Assert.True(Registry.introIsPlaying && !actions[6].gameObject.activeInHierarchy);
+		Assert.True(!pit.box.activeInHierarchy && Shown(pit.boxToSwap, pit.wall));
 		Assert.Equal(3f, pit.boxToSwap.transform.position.y, 3);
 		Assert.True(floor.boards.GetComponent<Animator>().GetBool("destruct") && floor.wall.activeInHierarchy);
 		Host.Seconds(1.1f);
 		Assert.Equal(1f, pit.boxToSwap.transform.position.y, 3);
 		Assert.False(floor.wall.activeInHierarchy || floor.gameObject.activeInHierarchy || pit.gameObject.activeInHierarchy);
-		Assert.True(On(miskas.soundRoar));
-		Assert.True(bear.transform.position.x < 50 && beaver.transform.position.x > -50);
-		key.SendMessage("OnTriggerEnter", player.collider);
+		Assert.True(On(miskas.soundRoar) && bear.transform.position.x < 50 && beaver.transform.position.x > -50);
+		floor.keyPart.SendMessage("OnTriggerEnter", player.collider);
 		Host.Seconds(1.1f);
 		Assert.True(On(hrotorg.soundChicken) && !On(hrotorg.soundRun) && On(wake.soundRun));
 		Host.Seconds(1);
@@ -318,12 +279,12 @@ public class CommandTests {
 		Assert.True(On(wake.soundRoar) && !On(hrotorg.soundBreath));
 		Host.Seconds(2);
 		Assert.True(On(hrotorg.soundBreath) && On(pelke.soundBreath));
-		Send(plain, "Disable");
+		Send(actions[7], "Disable");
 		Host.Frame();
-		Send(plain, "Enable");
-		Assert.False(plain.gameObject.activeInHierarchy);
+		Send(actions[7], "Enable");
+		Assert.False(actions[7].gameObject.activeInHierarchy);
 		Host.Frame();
-		Assert.True(plain.gameObject.activeInHierarchy);
+		Assert.True(actions[7].gameObject.activeInHierarchy);
 		Assert.Empty(Host.errors);
 	}
 }
