@@ -593,6 +593,7 @@ namespace UnityEngine {
 		public float volume = 1f, pitch = 1f;
 		public bool loop, playOnAwake = true, mute;
 		public bool isPlaying { get; private set; }
+		void OnEnable () { if (playOnAwake && clip) Play(); }
 		public void Play () { isPlaying = true; }
 		public void Stop () { isPlaying = false; }
 		public void Pause () { isPlaying = false; }
