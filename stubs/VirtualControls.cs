@@ -25,8 +25,9 @@ public class VCButtonBase : VCControl {
 
 	public static VCButtonBase GetInstance (string name) { return Find<VCButtonBase>(name); }
 
-	// Called between frames: the next frame sees the press begin or end. A disabled collider takes no touch.
-	public void Press () { if (!held && (!collider || collider.enabled)) PressBeganThisFrame = held = true; }
+	// Called between frames: the next frame sees the press begin or end. A hidden button or a disabled collider
+	// takes no touch.
+	public void Press () { if (!held && gameObject.activeInHierarchy && (!collider || collider.enabled)) PressBeganThisFrame = held = true; }
 	public void Release () { if (held) { held = false; PressEndedThisFrame = true; HoldTime = 0; } }
 
 	// After every Update and FixedUpdate of the frame has read them.
@@ -34,6 +35,8 @@ public class VCButtonBase : VCControl {
 		PressBeganThisFrame = PressEndedThisFrame = false;
 		if (held) HoldTime += Time.deltaTime;
 	}
+	// A button hidden while pressed reports no press (its LateUpdate no longer runs to clear it).
+	void OnDisable () { PressBeganThisFrame = PressEndedThisFrame = held = false; HoldTime = 0; }
 }
 
 public class VCButtonWithBehaviours : VCButtonBase {

@@ -28,19 +28,27 @@ public class LevelTests {
 			reg.players = new[] { Game.Player(at).gameObject };
 			Game.Box("Ground", at + new Vector3(0, -0.6f, 0), new Vector3(1000, 1, 1000));
 			Game.Obj("Main Camera", at + new Vector3(0, 2, -10), "MainCamera").AddComponent<Camera>().gameObject.AddComponent<CameraController>().target = reg.players[0];
-			hud = Game.Obj("Controls", default(Vector3), "Controls").AddComponent<UIControls>();
-			foreach (string part in "leftB pauseB skipB optionsPanel settingsPanel buyB ribbon audioOff controlsOff qualityOn loadingLabel".Split(' '))
-				typeof(UIControls).GetField(part).SetValue(hud, Game.Obj(part));
-			hud.timeLabel = Game.Obj("Time").AddComponent<UILabel>().gameObject;
-			hud.scoreLabel = Game.Obj("Score").AddComponent<UILabel>().gameObject;
-			foreach (string name in "Pause Buy Skip Settings Menu Continue Audio Controls Back LowQ MediumQ HighQ".Split(' ')) {
-				vc[name] = Game.Obj(name).AddComponent<VCButtonBase>();
-				vc[name].vcName = name;
-			}
+			BuildHud();
 			if (fill != null) fill(reg, scene);
 		});
 		return scene;
 	}
+
+	// The HUD: UIControls on the object tagged "Controls", its parts, and the VC buttons (Pause, Skip and Buy are
+	// its pauseB, skipB and buyB).
+	void BuildHud () {
+		hud = Game.Obj("Controls", default(Vector3), "Controls").AddComponent<UIControls>();
+		foreach (string name in "Pause Buy Skip Settings Menu Continue Audio Controls Back LowQ MediumQ HighQ".Split(' ')) {
+			vc[name] = Game.Obj(name).AddComponent<VCButtonBase>();
+			vc[name].vcName = name;
+		}
+		foreach (string part in "leftB optionsPanel settingsPanel ribbon audioOff controlsOff qualityOn loadingLabel".Split(' '))
+			typeof(UIControls).GetField(part).SetValue(hud, Game.Obj(part));
+		hud.pauseB = vc["Pause"].gameObject; hud.skipB = vc["Skip"].gameObject; hud.buyB = vc["Buy"].gameObject;
+		hud.timeLabel = Game.Obj("Time").AddComponent<UILabel>().gameObject;
+		hud.scoreLabel = Game.Obj("Score").AddComponent<UILabel>().gameObject;
+	}
+	string Text (GameObject label) { return label.GetComponent<UILabel>().text; }
 
 	void Tap (string button) { vc[button].Press(); Host.Frame(); vc[button].Release(); }
 	static void Key (KeyCode key) { Host.Press(key); Host.Frame(); Host.Release(key); }
@@ -77,8 +85,8 @@ public class LevelTests {
 			Assert.InRange(ScreenFade.CurrentAlpha, 0.9f, 1f);
 			Host.Seconds(2f);
 			Assert.Equal(0f, ScreenFade.CurrentAlpha);
-			if (skip) Leave(() => Tap("Skip"), "miestas04");
-			else Leave(() => Key(KeyCode.M), type == typeof(IntroScene) ? "menu02" : "menu");
+			if (skip || type == typeof(IntroScene)) Leave(() => Key(KeyCode.Return), skip ? "miestas04" : "menu02");  // Skip
+			else Leave(() => Key(KeyCode.M), "menu");
 			if (type == typeof(IntroScene)) Assert.Equal(-1, Registry.sceneIndex);
 			Assert.Equal(0f, ScreenFade.CurrentAlpha);
 			Assert.Empty(Host.errors);
@@ -158,5 +166,191 @@ public class LevelTests {
 			Assert.True(Until(() => ScreenFade.CurrentAlpha == 0f, 2.1f));
 			Assert.Empty(Host.errors);
 		}
+	}
+
+	// The opening fade's end resets the level without a catch: the key goes back to its very start (Pelke too),
+	// the player stays, and DizzyOff is sent all the same.
+	[Fact]
+	public void ResetWithoutCatch () {
+		foreach (var c in Chases) {
+			Game.Reset();
+			Meska chaser; GameObject key;
+			Chase(c, out chaser, out key);
+			BotCtrl player = Registry.player.GetComponent<BotCtrl>();
+			Vector3 keyStart = key.transform.position;
+			Host.Seconds(1f);
+			key.SendMessage("OnTriggerEnter", player.collider);
+			player.ExecuteCommand("DizzyOn");
+			Host.Frame();
+			Assert.True(player.isDizzy);
+			Host.Seconds(2f);
+			Assert.False(player.isDizzy);
+			Assert.Equal(keyStart, key.transform.position);
+			Assert.Equal(c.at.x, player.transform.position.x, 3);
+		}
+	}
+
+	[Fact]
+	public void Hud () {
+		Enter(typeof(MiskasScene));
+		Host.Frame();
+		Assert.Equal(new Vector3(0.75f, 0.75f, 1f), hud.leftB.transform.localScale);  // 720 high
+		Assert.False(hud.optionsPanel.active || hud.settingsPanel.active || hud.loadingLabel.active);
+		Tap("Pause");
+		Host.Frame();
+		Assert.True(hud.optionsPanel.active && hud.buyB.active && hud.ribbon.active);  // unbought, early level
+		Assert.False(hud.leftB.active || hud.pauseB.active);
+		Tap("Buy");
+		Assert.Null(GoogleIAB.lastRequest);
+		Registry.isBillingSupported = true;
+		Tap("Buy");
+		Assert.Equal("purchaseProduct full_version", GoogleIAB.lastRequest);
+		Tap("Settings");
+		Assert.True(hud.settingsPanel.active && !hud.optionsPanel.active);
+		Tap("Audio"); Tap("Controls"); Tap("LowQ");
+		Assert.True(AudioListener.pause && hud.audioOff.active && hud.controlsOff.active);
+		Assert.Equal(-262f, hud.qualityOn.transform.localPosition.x);
+		Tap("Back");
+		AudioListener.pause = false; AudioListener.volume = 1f;
+		Assert.True(hud.optionsPanel.active && !hud.settingsPanel.active);
+		Assert.Equal(0, PlayerPrefs.GetInt("audioOn", 1) + PlayerPrefs.GetInt("showControls", 1) + PlayerPrefs.GetInt("currentQuality", 1));
+		Assert.Equal(0, QualitySettings.GetQualityLevel());
+		QualitySettings.SetQualityLevel(2);
+		Tap("Continue");
+		Host.Frame();
+		Assert.True(hud.pauseB.active && !hud.optionsPanel.active && !hud.leftB.active);  // controls off
+		Assert.Equal("ne", Registry.nupirkta);
+		Leave(() => Tap("Menu"), "menu");
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ClockAndScoreLabel () {
+		Registry.sceneIndex = Registry.MIESTAS_INDEX;
+		Game.Scene(BuildHud);
+		Registry.totalScore = 10;
+		Registry.achievementScorePercentage = 0.5f;
+		Registry.score = 4;
+		Host.Frame();
+		Assert.Equal("01:59", Text(hud.timeLabel));
+		Assert.Equal("[FFFFFF]4[-]/10", Text(hud.scoreLabel));
+		Registry.score = 5;
+		Registry.introIsPlaying = true;
+		Host.Seconds(50f);
+		Assert.Equal("5/10", Text(hud.scoreLabel));
+		Assert.Equal("01:59", Text(hud.timeLabel));
+		Registry.introIsPlaying = false;
+		Host.Seconds(119.5f);
+		Assert.Equal("00:00", Text(hud.timeLabel));
+		Assert.True(Registry.timeBonus);
+		Host.Seconds(0.5f);
+		Assert.False(Registry.timeBonus);
+	}
+
+	// Skip in Sachta and Sapnas drops the intro (started by Action_Start_Intro) and enables the level camera.
+	[Fact]
+	public void SkipDropsIntroAndEnablesCamera () {
+		foreach (Type type in new[] { typeof(SachtaScene), typeof(SapnasScene) }) {
+			Game.Reset();
+			GameObject intro = null; Camera cam = null; BaseAction start = null;
+			Enter(type, default(Vector3), (reg, scene) => {
+				type.GetField("intro").SetValue(scene, intro = Game.Obj("Intro"));
+				cam = Game.Obj("Cam").AddComponent<Camera>();
+				cam.enabled = false;
+				type.GetField("cam").SetValue(scene, cam.gameObject);
+				start = Game.Obj("StartIntro").AddComponent<Action_Start_Intro>();
+				hud.hide = true;
+			});
+			Host.Frame();
+			start.ExecuteCommand("Execute");
+			Host.Frames(2);  // the HUD shows Skip the frame after
+			Assert.True(Registry.introIsPlaying);
+			Tap("Skip");
+			Assert.False(Registry.introIsPlaying || intro);
+			Assert.True(cam.enabled);
+			Assert.Empty(Host.errors);
+		}
+	}
+
+	// Three characters, the level's saved slots, the debug keys.
+	Registry Debug<T> () where T : PlayerPositions {
+		Registry r = null;
+		Enter(typeof(T) == typeof(PlayerPosInSachta) ? typeof(SachtaScene) : typeof(SapnasScene), default(Vector3), (reg, scene) => {
+			reg.positions = reg.gameObject.AddComponent<T>();
+			reg.players = new[] { reg.players[0], Game.Player(default(Vector3)).gameObject, Game.Player(default(Vector3)).gameObject };
+			Game.Obj("SceneInput").AddComponent<SceneInput>();
+			r = reg;
+		});
+		Host.Frame();
+		return r;
+	}
+
+	[Fact]
+	public void DebugKeys () {
+		Registry reg = Debug<PlayerPosInSachta>();
+		Key(KeyCode.Keypad3);
+		Assert.Equal(65.07597f, Registry.player.transform.position.x, 3);
+		Assert.Equal(3, Registry.activeSavePos);
+		string log = Game.Log(() => Key(KeyCode.G));
+		Assert.Contains("playerData[index].Add (\"position\", new Vector3 (65.07597f", log);
+		Key(KeyCode.Alpha2);
+		Assert.True(reg.players[1].active && !reg.players[0].active && !reg.players[2].active);
+		Assert.Same(reg.players[1], Registry.player);
+		Assert.Same(reg.players[1], Camera.main.GetComponent<CameraController>().target);
+		Assert.Equal(1, Registry.active_player_id);
+		Assert.Empty(Host.errors);
+	}
+
+	// Keypad - and + wrap round the slots; a new character takes the place and facing of the one it replaces.
+	[Fact]
+	public void KeypadWrapsAndChangePlayerKeepsPlace () {
+		Registry reg = Debug<PlayerPosInSapnas>();
+		Key(KeyCode.KeypadMinus);
+		Assert.Equal(Registry.playerData.Count - 1, Registry.activeSavePos);
+		Assert.Equal((Vector3)Registry.playerData[Registry.activeSavePos]["position"], Registry.player.transform.position);
+		Key(KeyCode.KeypadPlus);
+		Assert.Equal(0, Registry.activeSavePos);
+		Assert.Equal(Vector3.zero, Registry.player.transform.position);
+		Key(KeyCode.Keypad8);
+		BotCtrl from = Registry.player.GetComponent<BotCtrl>();
+		Key(KeyCode.Alpha3);
+		BotCtrl to = Registry.player.GetComponent<BotCtrl>();
+		Assert.Same(reg.players[2], to.gameObject);
+		Assert.Equal(from.transform.position, to.transform.position);
+		Assert.Equal(270f, to.transform.eulerAngles.y, 3);
+		Assert.False(to.fw);
+		Assert.Equal("X", to.moveAxis);
+	}
+
+	[Fact]
+	public void HrotorgBossAndFinale () {
+		HrothorgCtrl boss = null; GameObject intro = null; Action_HrotorgSound_01 sound = null; ChangeCamera cam = null;
+		Enter(typeof(HrotorgScene), default(Vector3), (reg, scene) => {
+			HrotorgScene h = (HrotorgScene)scene;
+			h.hrothorg = (boss = Game.Obj("Hrothorg", new Vector3(10, 0, 0)).AddComponent<HrothorgCtrl>()).gameObject;
+			h.intro = intro = Game.Obj("Intro");
+			intro.SetActive(false);
+			h.cam = (cam = Game.Obj("CutsceneCam").AddComponent<ChangeCamera>()).gameObject;
+			hud.hide = true;
+			sound = Game.Obj("Finale").AddComponent<Action_HrotorgSound_01>();
+			sound.soundBgFx = Game.Obj("BgFx"); sound.soundNooo = Game.Obj("Nooo"); sound.soundBgMusic = Game.Obj("Music");
+			foreach (GameObject s in new[] { sound.soundBgFx, sound.soundNooo, sound.soundBgMusic }) s.AddComponent<AudioSource>();
+		});
+		Host.Seconds(3f);
+		Assert.False(boss.gameObject.active);
+		Assert.Equal(15f, boss.transform.position.x);
+		Assert.Equal(15f, boss.deltaX);
+		Registry.scene.SendMessage("ShowIntro");
+		sound.ExecuteCommand("Execute");
+		Host.Frame();
+		Assert.True(intro.active && Registry.introIsPlaying);
+		Assert.True(sound.soundBgFx.audio.isPlaying && sound.soundNooo.audio.isPlaying && !sound.soundBgMusic.audio.isPlaying);
+		string clock = Text(hud.timeLabel);
+		Host.Seconds(3.5f);
+		Assert.Equal(clock, Text(hud.timeLabel));
+		Assert.True(sound.soundBgMusic.audio.isPlaying);
+		Assert.True(hud.skipB.active);
+		Leave(() => Tap("Skip"), "menu");
+		Assert.Empty(Host.errors);
 	}
 }
