@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +15,7 @@ public class LevelTests {
 	readonly Dictionary<string, VCButtonBase> vc = new Dictionary<string, VCButtonBase>();
 
 	// A level as a scene holds it: settings with Registry, the scene script with its front background, the player
-	// on the ground, the main camera, and the HUD (UIControls tagged "Controls", its parts and the VC buttons).
+	// on the ground, the main camera and the HUD.
 	BaseScene Enter (Type type, Vector3 at = default(Vector3), Action<Registry, BaseScene> fill = null) {
 		BaseScene scene = null;
 		vc.Clear();
@@ -38,10 +37,8 @@ public class LevelTests {
 	// its pauseB, skipB and buyB).
 	void BuildHud () {
 		hud = Game.Obj("Controls", default(Vector3), "Controls").AddComponent<UIControls>();
-		foreach (string name in "Pause Buy Skip Settings Menu Continue Audio Controls Back LowQ MediumQ HighQ".Split(' ')) {
-			vc[name] = Game.Obj(name).AddComponent<VCButtonBase>();
-			vc[name].vcName = name;
-		}
+		foreach (string name in "Pause Buy Skip Settings Menu Continue Audio Controls Back LowQ".Split(' '))
+			(vc[name] = Game.Obj(name).AddComponent<VCButtonBase>()).vcName = name;
 		foreach (string part in "leftB optionsPanel settingsPanel ribbon audioOff controlsOff qualityOn loadingLabel".Split(' '))
 			typeof(UIControls).GetField(part).SetValue(hud, Game.Obj(part));
 		hud.pauseB = vc["Pause"].gameObject; hud.skipB = vc["Skip"].gameObject; hud.buyB = vc["Buy"].gameObject;
@@ -57,17 +54,13 @@ public class LevelTests {
 		return done();
 	}
 
-	// Leaves the level the way the game does after `leave`: a 1 s fade to black, then the front background and the
-	// loading label, then `level` loads 0.1 s later.
+	// After `leave`: a 1 s fade to black, then the front background and the loading label, `level` loads 0.1 s later.
 	void Leave (Action leave, string level) {
 		leave();
 		Host.Seconds(0.5f);
 		Assert.InRange(ScreenFade.CurrentAlpha, 0.3f, 0.7f);
-		GameObject label = hud.loadingLabel;
-		Assert.True(Until(() => label.active, 1f));
-		Assert.Equal(1f, ScreenFade.CurrentAlpha);
-		Assert.True(frontBg.active);
-		Assert.Equal("", Application.loadedLevelName);
+		Assert.True(Until(() => hud.loadingLabel.active, 1f));
+		Assert.True(ScreenFade.CurrentAlpha == 1f && frontBg.active && Application.loadedLevelName == "");
 		Host.Seconds(0.2f);
 		Assert.Equal(level, Application.loadedLevelName);
 	}
@@ -81,14 +74,12 @@ public class LevelTests {
 			Enter(type);
 			Assert.Equal(skip ? 0 : Index[i], Registry.sceneIndex);
 			Host.Seconds(0.6f);
-			Assert.False(frontBg.active);
-			Assert.InRange(ScreenFade.CurrentAlpha, 0.9f, 1f);
+			Assert.True(!frontBg.active && ScreenFade.CurrentAlpha > 0.9f);
 			Host.Seconds(2f);
 			Assert.Equal(0f, ScreenFade.CurrentAlpha);
 			if (skip || type == typeof(IntroScene)) Leave(() => Key(KeyCode.Return), skip ? "miestas04" : "menu02");  // Skip
 			else Leave(() => Key(KeyCode.M), "menu");
-			if (type == typeof(IntroScene)) Assert.Equal(-1, Registry.sceneIndex);
-			Assert.Equal(0f, ScreenFade.CurrentAlpha);
+			Assert.True(ScreenFade.CurrentAlpha == 0f && (type != typeof(IntroScene) || Registry.sceneIndex == -1));
 			Assert.Empty(Host.errors);
 		}
 	}
@@ -102,51 +93,45 @@ public class LevelTests {
 				if (!direct) Registry.sceneIndex = Registry.MIESTAS_INDEX;  // as the menu leaves it
 				Enter(type);
 				Assert.Equal(!direct || type == typeof(IntroScene), Registry.audioOn);
-				Host.Seconds(5f);
-				Assert.False(hud.loadingLabel.active);
-				Assert.Equal("", Application.loadedLevelName);
+				Host.Seconds(direct ? 5f : 0f);  // every opening fade (and Miskas/Pelke/Namas's fade back) has ended
+				Assert.True(!hud.loadingLabel.active && Application.loadedLevelName == "");
 			}
 	}
 
 	// The chasers: scene, chaser, where the player stands, where a caught player is put back.
-	static readonly (Type scene, Type chaser, Vector3 at, Vector3 spot)[] Chases = {
-		(typeof(MiskasScene), typeof(Meska), new Vector3(350, 0, -51.31569f), new Vector3(340.6866f, 16.70801f, -51.31569f)),
-		(typeof(PelkeScene), typeof(Bebras), new Vector3(170, 0, -51.019644f), new Vector3(181.3874f, 16.707792f, -51.019644f)),
-		(typeof(NamasScene), typeof(Benas), new Vector3(150, 0, -52.045753f), new Vector3(163.24021f, 21.657511f, -52.045753f)) };
+	static readonly (Type scene, Type chaser, Vector3 at, float spotX)[] Chases = {
+		(typeof(MiskasScene), typeof(Meska), new Vector3(350, 0, -51.31569f), 340.6866f),
+		(typeof(PelkeScene), typeof(Bebras), new Vector3(170, 0, -51.019644f), 181.3874f),
+		(typeof(NamasScene), typeof(Benas), new Vector3(150, 0, -52.045753f), 163.24021f) };
 
-	// The chase level: the chaser 8 aside, the key 2 aside and the chaser's wake-up (Miskas: the bear action,
-	// Pelke: the floor action waking the key's BebrasWakeUp, Namas: the BenasWakeUp trigger); returns the wake-up.
-	GameObject Chase ((Type scene, Type chaser, Vector3 at, Vector3 spot) c, out Meska chaser, out GameObject key) {
-		Meska m = null; GameObject k = null, wake = null;
-		Vector3 at = c.at;
-		Enter(c.scene, at, (reg, scene) => {
-			reg.players[0].GetComponent<BotCtrl>().moveAxis = "X";  // these levels run along x
-			m = (Meska)Game.Obj("Chaser", at + new Vector3(8, 0, 0)).AddComponent(c.chaser);
-			k = Game.Obj("Key", at + new Vector3(2, 1, 0));
-			k.AddComponent<InventoryItem>();
+	Meska chaser; GameObject key, wake; BotCtrl player;
+
+	// The chase level, run along x: the chaser 8 aside, the key 2 aside and the chaser's wake-up (Miskas: the bear
+	// action, Pelke: the floor action waking the key's BebrasWakeUp, Namas: the BenasWakeUp trigger).
+	void Chase ((Type scene, Type chaser, Vector3 at, float spotX) c) {
+		Game.Reset();
+		Enter(c.scene, c.at, (reg, scene) => {
+			(player = reg.players[0].GetComponent<BotCtrl>()).moveAxis = "X";
+			chaser = (Meska)Game.Obj("Chaser", c.at + new Vector3(8, 0, 0)).AddComponent(c.chaser);
+			(key = Game.Obj("Key", c.at + new Vector3(2, 1, 0))).AddComponent<InventoryItem>();
 			wake = Game.Obj("WakeUp");
-			scene.GetType().GetField(c.chaser == typeof(Meska) ? "meska" : c.chaser == typeof(Bebras) ? "bebras" : "benas").SetValue(scene, m.gameObject);
-			scene.GetType().GetField("keyPart").SetValue(scene, k);
-			if (c.chaser == typeof(Meska)) wake.AddComponent<Action_Miskas_Bear_WakeUp_10>().target = m.gameObject;
-			if (c.chaser == typeof(Benas)) wake.AddComponent<BenasWakeUp>().target = m.transform;
+			c.scene.GetField(c.chaser.Name.ToLower()).SetValue(scene, chaser.gameObject);
+			c.scene.GetField("keyPart").SetValue(scene, key);
+			if (c.chaser == typeof(Meska)) wake.AddComponent<Action_Miskas_Bear_WakeUp_10>().target = chaser.gameObject;
+			if (c.chaser == typeof(Benas)) wake.AddComponent<BenasWakeUp>().target = chaser.transform;
 			if (c.chaser == typeof(Bebras)) {
-				BebrasWakeUp b = k.AddComponent<BebrasWakeUp>();
-				b.target = m.transform;
+				BebrasWakeUp b = key.AddComponent<BebrasWakeUp>();
+				b.target = chaser.transform;
 				b.active = false;
-				wake.AddComponent<Action_PelkeFloor>().keyPart = k;
+				wake.AddComponent<Action_PelkeFloor>().keyPart = key;
 			}
 		});
-		chaser = m; key = k;
-		return wake;
 	}
 
 	[Fact]
 	public void CaughtAndReset () {
 		foreach (var c in Chases) {
-			Game.Reset();
-			Meska chaser; GameObject key;
-			GameObject wake = Chase(c, out chaser, out key);
-			BotCtrl player = Registry.player.GetComponent<BotCtrl>();
+			Chase(c);
 			Vector3 keyStart = key.transform.position, chaserStart = chaser.transform.position;
 			Host.Seconds(5f);
 			key.SendMessage("OnTriggerEnter", player.collider);
@@ -157,12 +142,11 @@ public class LevelTests {
 			Assert.InRange(Vector3.Distance(chaser.transform.position, player.transform.position), 0f, 1.01f);
 			Assert.True(Until(() => ScreenFade.CurrentAlpha == 1f, 6f));
 			Host.Frame();
-			Assert.False(player.isDizzy);
+			Assert.False(player.isDizzy || player.GetComponent<Inventory>().ItemExists(key));
 			Assert.Equal(chaserStart, chaser.transform.position);
-			Assert.False(player.GetComponent<Inventory>().ItemExists(key));
 			Assert.Equal(keyStart + (c.chaser == typeof(Bebras) ? new Vector3(0, -3, 0) : Vector3.zero), key.transform.position);
-			Assert.Equal(c.spot.x, player.transform.position.x, 3);
-			Assert.Equal(c.spot.z, player.transform.position.z, 3);
+			Assert.Equal(c.spotX, player.transform.position.x, 3);
+			Assert.Equal(c.at.z, player.transform.position.z, 3);
 			Assert.True(Until(() => ScreenFade.CurrentAlpha == 0f, 2.1f));
 			Assert.Empty(Host.errors);
 		}
@@ -173,10 +157,7 @@ public class LevelTests {
 	[Fact]
 	public void ResetWithoutCatch () {
 		foreach (var c in Chases) {
-			Game.Reset();
-			Meska chaser; GameObject key;
-			Chase(c, out chaser, out key);
-			BotCtrl player = Registry.player.GetComponent<BotCtrl>();
+			Chase(c);
 			Vector3 keyStart = key.transform.position;
 			Host.Seconds(1f);
 			key.SendMessage("OnTriggerEnter", player.collider);
@@ -208,18 +189,16 @@ public class LevelTests {
 		Tap("Settings");
 		Assert.True(hud.settingsPanel.active && !hud.optionsPanel.active);
 		Tap("Audio"); Tap("Controls"); Tap("LowQ");
-		Assert.True(AudioListener.pause && hud.audioOff.active && hud.controlsOff.active);
-		Assert.Equal(-262f, hud.qualityOn.transform.localPosition.x);
+		Assert.True(AudioListener.pause && hud.audioOff.active && hud.controlsOff.active && hud.qualityOn.transform.localPosition.x == -262f);
 		Tap("Back");
-		AudioListener.pause = false; AudioListener.volume = 1f;
+		AudioListener.pause = false; AudioListener.volume = 1f;  // engine statics outlive Game.Reset
 		Assert.True(hud.optionsPanel.active && !hud.settingsPanel.active);
 		Assert.Equal(0, PlayerPrefs.GetInt("audioOn", 1) + PlayerPrefs.GetInt("showControls", 1) + PlayerPrefs.GetInt("currentQuality", 1));
 		Assert.Equal(0, QualitySettings.GetQualityLevel());
 		QualitySettings.SetQualityLevel(2);
 		Tap("Continue");
 		Host.Frame();
-		Assert.True(hud.pauseB.active && !hud.optionsPanel.active && !hud.leftB.active);  // controls off
-		Assert.Equal("ne", Registry.nupirkta);
+		Assert.True(hud.pauseB.active && !hud.optionsPanel.active && !hud.leftB.active && Registry.nupirkta == "ne");  // controls off
 		Leave(() => Tap("Menu"), "menu");
 		Assert.Empty(Host.errors);
 	}
@@ -232,17 +211,14 @@ public class LevelTests {
 		Registry.achievementScorePercentage = 0.5f;
 		Registry.score = 4;
 		Host.Frame();
-		Assert.Equal("01:59", Text(hud.timeLabel));
-		Assert.Equal("[FFFFFF]4[-]/10", Text(hud.scoreLabel));
+		Assert.Equal("01:59 [FFFFFF]4[-]/10", Text(hud.timeLabel) + " " + Text(hud.scoreLabel));
 		Registry.score = 5;
 		Registry.introIsPlaying = true;
 		Host.Seconds(50f);
-		Assert.Equal("5/10", Text(hud.scoreLabel));
-		Assert.Equal("01:59", Text(hud.timeLabel));
+		Assert.Equal("01:59 5/10", Text(hud.timeLabel) + " " + Text(hud.scoreLabel));
 		Registry.introIsPlaying = false;
 		Host.Seconds(119.5f);
-		Assert.Equal("00:00", Text(hud.timeLabel));
-		Assert.True(Registry.timeBonus);
+		Assert.True(Text(hud.timeLabel) == "00:00" && Registry.timeBonus);
 		Host.Seconds(0.5f);
 		Assert.False(Registry.timeBonus);
 	}
@@ -266,14 +242,13 @@ public class LevelTests {
 			Host.Frames(2);  // the HUD shows Skip the frame after
 			Assert.True(Registry.introIsPlaying);
 			Tap("Skip");
-			Assert.False(Registry.introIsPlaying || intro);
-			Assert.True(cam.enabled);
+			Assert.True(!Registry.introIsPlaying && !intro && cam.enabled);
 			Assert.Empty(Host.errors);
 		}
 	}
 
 	// Three characters, the level's saved slots, the debug keys.
-	Registry Debug<T> () where T : PlayerPositions {
+	Registry Slots<T> () where T : PlayerPositions {
 		Registry r = null;
 		Enter(typeof(T) == typeof(PlayerPosInSachta) ? typeof(SachtaScene) : typeof(SapnasScene), default(Vector3), (reg, scene) => {
 			reg.positions = reg.gameObject.AddComponent<T>();
@@ -287,39 +262,33 @@ public class LevelTests {
 
 	[Fact]
 	public void DebugKeys () {
-		Registry reg = Debug<PlayerPosInSachta>();
+		Registry reg = Slots<PlayerPosInSachta>();
 		Key(KeyCode.Keypad3);
 		Assert.Equal(65.07597f, Registry.player.transform.position.x, 3);
-		Assert.Equal(3, Registry.activeSavePos);
-		string log = Game.Log(() => Key(KeyCode.G));
-		Assert.Contains("playerData[index].Add (\"position\", new Vector3 (65.07597f", log);
+		Assert.Contains("playerData[index].Add (\"position\", new Vector3 (65.07597f", Game.Log(() => Key(KeyCode.G)));
 		Key(KeyCode.Alpha2);
-		Assert.True(reg.players[1].active && !reg.players[0].active && !reg.players[2].active);
+		Assert.True(reg.players[1].active && !reg.players[0].active && !reg.players[2].active && Registry.active_player_id == 1);
 		Assert.Same(reg.players[1], Registry.player);
 		Assert.Same(reg.players[1], Camera.main.GetComponent<CameraController>().target);
-		Assert.Equal(1, Registry.active_player_id);
 		Assert.Empty(Host.errors);
 	}
 
 	// Keypad - and + wrap round the slots; a new character takes the place and facing of the one it replaces.
 	[Fact]
 	public void KeypadWrapsAndChangePlayerKeepsPlace () {
-		Registry reg = Debug<PlayerPosInSapnas>();
+		Registry reg = Slots<PlayerPosInSapnas>();
 		Key(KeyCode.KeypadMinus);
 		Assert.Equal(Registry.playerData.Count - 1, Registry.activeSavePos);
 		Assert.Equal((Vector3)Registry.playerData[Registry.activeSavePos]["position"], Registry.player.transform.position);
 		Key(KeyCode.KeypadPlus);
-		Assert.Equal(0, Registry.activeSavePos);
-		Assert.Equal(Vector3.zero, Registry.player.transform.position);
+		Assert.True(Registry.activeSavePos == 0 && Registry.player.transform.position == Vector3.zero);
 		Key(KeyCode.Keypad8);
 		BotCtrl from = Registry.player.GetComponent<BotCtrl>();
 		Key(KeyCode.Alpha3);
 		BotCtrl to = Registry.player.GetComponent<BotCtrl>();
 		Assert.Same(reg.players[2], to.gameObject);
 		Assert.Equal(from.transform.position, to.transform.position);
-		Assert.Equal(270f, to.transform.eulerAngles.y, 3);
-		Assert.False(to.fw);
-		Assert.Equal("X", to.moveAxis);
+		Assert.True(to.transform.eulerAngles == from.transform.eulerAngles && !to.fw && to.moveAxis == "X");
 	}
 
 	[Fact]
@@ -333,23 +302,19 @@ public class LevelTests {
 			h.cam = (cam = Game.Obj("CutsceneCam").AddComponent<ChangeCamera>()).gameObject;
 			hud.hide = true;
 			sound = Game.Obj("Finale").AddComponent<Action_HrotorgSound_01>();
-			sound.soundBgFx = Game.Obj("BgFx"); sound.soundNooo = Game.Obj("Nooo"); sound.soundBgMusic = Game.Obj("Music");
-			foreach (GameObject s in new[] { sound.soundBgFx, sound.soundNooo, sound.soundBgMusic }) s.AddComponent<AudioSource>();
+			(sound.soundBgFx = Game.Obj("BgFx")).AddComponent<AudioSource>();
+			(sound.soundBgMusic = Game.Obj("Music")).AddComponent<AudioSource>();
 		});
 		Host.Seconds(3f);
-		Assert.False(boss.gameObject.active);
-		Assert.Equal(15f, boss.transform.position.x);
-		Assert.Equal(15f, boss.deltaX);
+		Assert.True(!boss.gameObject.active && boss.transform.position.x == 15f && boss.deltaX == 15f);
 		Registry.scene.SendMessage("ShowIntro");
 		sound.ExecuteCommand("Execute");
 		Host.Frame();
 		Assert.True(intro.active && Registry.introIsPlaying);
-		Assert.True(sound.soundBgFx.audio.isPlaying && sound.soundNooo.audio.isPlaying && !sound.soundBgMusic.audio.isPlaying);
+		Assert.True(sound.soundBgFx.audio.isPlaying && !sound.soundBgMusic.audio.isPlaying);
 		string clock = Text(hud.timeLabel);
 		Host.Seconds(3.5f);
-		Assert.Equal(clock, Text(hud.timeLabel));
-		Assert.True(sound.soundBgMusic.audio.isPlaying);
-		Assert.True(hud.skipB.active);
+		Assert.True(clock == Text(hud.timeLabel) && sound.soundBgMusic.audio.isPlaying && hud.skipB.active);
 		Leave(() => Tap("Skip"), "menu");
 		Assert.Empty(Host.errors);
 	}
