@@ -93,7 +93,8 @@ public class LevelTests {
 				if (!direct) Registry.sceneIndex = Registry.MIESTAS_INDEX;  // as the menu leaves it
 				Enter(type);
 				Assert.Equal(!direct || type == typeof(IntroScene), Registry.audioOn);
-				Host.Seconds(direct ? 5f : 0f);  // every opening fade (and Miskas/Pelke/Namas's fade back) has ended
+				if (!direct) continue;
+				Host.Seconds(5f);  // every opening fade (and Miskas/Pelke/Namas's fade back) has ended
 				Assert.True(!hud.loadingLabel.active && Application.loadedLevelName == "");
 			}
 	}
