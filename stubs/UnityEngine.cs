@@ -784,6 +784,7 @@ namespace UnityEngine {
 			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1; Time.frameCount = 0;
 			fixedTime = 0; pendingLevel = null; clickedButton = null; sceneBuilder = null;
 			Application.loadedLevelName = "";
+			AudioListener.pause = false; AudioListener.volume = 1; QualitySettings.SetQualityLevel(2);
 			guiTexts.Clear(); errors.Clear();
 		}
 

@@ -192,11 +192,9 @@ public class LevelTests {
 		Tap("Audio"); Tap("Controls"); Tap("LowQ");
 		Assert.True(AudioListener.pause && hud.audioOff.active && hud.controlsOff.active && hud.qualityOn.transform.localPosition.x == -262f);
 		Tap("Back");
-		AudioListener.pause = false; AudioListener.volume = 1f;  // engine statics outlive Game.Reset
 		Assert.True(hud.optionsPanel.active && !hud.settingsPanel.active);
 		Assert.Equal(0, PlayerPrefs.GetInt("audioOn", 1) + PlayerPrefs.GetInt("showControls", 1) + PlayerPrefs.GetInt("currentQuality", 1));
 		Assert.Equal(0, QualitySettings.GetQualityLevel());
-		QualitySettings.SetQualityLevel(2);
 		Tap("Continue");
 		Host.Frame();
 		Assert.True(hud.pauseB.active && !hud.optionsPanel.active && !hud.leftB.active && Registry.nupirkta == "ne");  // controls off
