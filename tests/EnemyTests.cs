@@ -66,9 +66,10 @@ public class EnemyTests {
 		Assert.Equal(1, Registry.score);
 		bee.ExecuteCommand("Dizzy");
 		Host.Frame();
+		Vector3 stunned = bee.transform.position;
+		Host.Seconds(1);
 		Assert.True(coin.activeInHierarchy);
-		Host.Seconds(5.1f);
-		Assert.False(bee);
+		Assert.Equal(stunned + new Vector3(0, 2, 1), bee.transform.position);
 		Assert.Empty(Host.errors);
 	}
 
@@ -163,8 +164,9 @@ public class EnemyTests {
 		Host.Seconds(1);
 		Assert.Equal(90f, gear.transform.eulerAngles.z, 1);
 		Assert.Equal(0.5f, circler.transform.position.magnitude, 3);
-		Assert.Equal(new Vector3(0, 0, 2), trolley.wheel1.GetComponent<Rotate>().timeSec);
+		Assert.Equal(-1f, (trolley.wheel1.transform.rotation * Vector3.right).x, 2);
 		Assert.Equal(10f, test.transform.position.magnitude, 3);
+		Assert.NotEqual(new Vector3(10, 0, 0), test.transform.position);
 		Assert.True(timer);
 		gear.ExecuteCommand("Stop");
 		Host.Seconds(0.1f);
@@ -229,5 +231,100 @@ public class EnemyTests {
 		Assert.False(slot.renderer.enabled);
 		Assert.Equal(new Vector3(0, 1, 0), star.transform.localPosition);
 		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void BeePathClosesAfterOnePeriod () {
+		Bee bee = MakeBee(new Vector3(0, 1, 0), false);
+		Host.Seconds(0.52f);
+		Vector3 start = bee.transform.position;
+		Host.Seconds(3);
+		Assert.Equal(start.y + 2, bee.transform.position.y, 2);
+		Host.Seconds(3);
+		Assert.Equal(start.y, bee.transform.position.y, 3);
+		Assert.Equal(start.z, bee.transform.position.z, 3);
+	}
+
+	[Fact]
+	public void SmartBeeAlertsOnTargetTagAndCalms () {
+		Level();
+		Bee bee = MakeBee(new Vector3(0, 0.5f, -3), true);
+		bee.heightMultiplier = 0;
+		GameObject crate = null;
+		Game.Scene(() => crate = Game.Box("Crate", new Vector3(0, 0.5f, -1), Vector3.one));
+		Host.Seconds(1);
+		Assert.False(bee.smart.alert);
+		crate.SetActive(false);
+		Host.Frame();
+		Assert.True(bee.smart.alert);
+		player.transform.position = new Vector3(0, 0.05f, 20);
+		Host.Seconds(2.9f);
+		Assert.True(bee.smart.alert);
+		Host.Seconds(0.2f);
+		Assert.False(bee.smart.alert);
+	}
+
+	[Fact]
+	public void DizzyBeeDropsItsCoinOnceAndDies () {
+		Level();
+		Bee bee = MakeBee(new Vector3(0, 1, -3), false, true);
+		GameObject coin = bee.coin;
+		Host.Seconds(1);
+		bee.ExecuteCommand("Dizzy");
+		bee.ExecuteCommand("Dizzy");
+		Host.Frame();
+		Assert.Null(bee.coin);
+		Assert.Null(coin.transform.parent);
+		Vector3 centre = bee.transform.position + new Vector3(0, 1.5f, 0);
+		Host.Seconds(0.5f);
+		Assert.Equal(0.5f, (coin.transform.position - centre).magnitude, 3);
+		Host.Seconds(4.4f);
+		Assert.True(bee);
+		Host.Seconds(0.2f);
+		Assert.False(bee);
+		Touch(coin.GetComponent<Coin>(), player);
+		Assert.False(coin.collider.enabled);
+		Host.Frame();
+		Vector3 flying = coin.transform.position;
+		Host.Seconds(0.42f);
+		Assert.True(coin);
+		Assert.NotEqual(flying, coin.transform.position);
+		Host.Frame();
+		Assert.False(coin);
+		Assert.Equal(1, Registry.score);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
+	public void ItemsStackAndRespace () {
+		Level();
+		GameObject[] items = new GameObject[3];
+		Game.Scene(() => { for (int i = 0; i < 3; i++) items[i] = Game.Obj("Key" + i, new Vector3(5, 1, 0), "Key"); });
+		Inventory inv = player.GetComponent<Inventory>();
+		foreach (GameObject item in items) inv.AddItem(item);
+		Assert.Equal(new[] { 1.75f, 2.5f, 3.25f }, System.Array.ConvertAll(items, i => i.transform.localPosition.y));
+		Assert.Equal(0.5f, items[0].transform.localScale.x);
+		inv.RemoveItem(items[0]);
+		Assert.Equal(1f, items[0].transform.localScale.x);
+		Assert.Equal(new[] { 1.5f, 2f }, new[] { items[1].transform.localPosition.y, items[2].transform.localPosition.y });
+		Assert.False(inv.ItemExists(items[0]));
+	}
+
+	[Fact]
+	public void TrolleyWheelPeriodAndSound () {
+		Trolley trolley = null;
+		Game.Scene(() => {
+			trolley = Game.Obj("Trolley").AddComponent<Trolley>();
+			trolley.gameObject.AddComponent<Rigidbody>().useGravity = false;
+			trolley.gameObject.AddComponent<AudioSource>();
+			trolley.wheel2 = Game.Obj("Wheel").AddComponent<Rotate>().gameObject;
+		});
+		Rotate wheel = trolley.wheel2.GetComponent<Rotate>();
+		foreach (float v in new[] { 1.2f, -0.3f, 0.1f }) {
+			trolley.rigidbody.velocity = new Vector3(v, 0, 0);
+			Host.Frame();
+			Assert.Equal(2.4f / v, wheel.timeSec.z, 3);
+			Assert.Equal(v == 0.1f ? 0f : 1f, trolley.audio.volume);
+		}
 	}
 }
