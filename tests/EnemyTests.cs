@@ -91,12 +91,19 @@ public class EnemyTests {
 		Host.Seconds(0.5f);
 		Assert.Equal(1, Registry.score);
 		Assert.False(coin);
-		dropCoin.Drop(true);
+		Trap trap = null;
+		Game.Scene(() => trap = Game.Box("Spikes", new Vector3(0, 0.5f, 1), Vector3.one).AddComponent<Trap>());
+		Collision hit = new Collision { collider = player.collider };
+		trap.SendMessage("OnCollisionEnter", hit);
+		Host.Frame();
 		Assert.Equal(0, Registry.score);
 		Assert.True(dropCoin.gameObject.activeInHierarchy);
 		Host.Seconds(0.4f);
 		Assert.False(dropCoin.gameObject.activeInHierarchy);
-		dropCoin.Drop(true);
+		Host.Seconds(1.5f);
+		trap.SendMessage("OnCollisionEnter", hit);
+		Host.Frame();
+		Assert.True(player.isHit);
 		Assert.False(dropCoin.gameObject.activeInHierarchy);
 		Assert.Empty(Host.errors);
 	}
