@@ -55,8 +55,8 @@ static class Program {
 
 	static void Report () {
 		string at = player ? player.transform.position.ToString() : "-";
-		Console.WriteLine(string.Format("[{0,6:F2}s] scene={1} player={2} score={3} fade={4:F2}", Time.time,
-			Application.loadedLevelName == "" ? "menu02" : Application.loadedLevelName, at, Registry.score, ScreenFade.CurrentAlpha));
+		Console.WriteLine(string.Format("[{0,6:F2}s] scene={1} player={2} score={3}/{5} fade={4:F2}", Time.time,
+			Application.loadedLevelName == "" ? "menu02" : Application.loadedLevelName, at, Registry.score, ScreenFade.CurrentAlpha, Registry.totalScore));
 	}
 
 	// ---- the scenes ----

@@ -27,6 +27,10 @@ namespace UnityEngine {
 		public override string ToString () { return name; }
 		public static void Destroy (Object obj, float t = 0f) { Host.Destroy(obj, t); }
 		public static void DestroyImmediate (Object obj) { Host.DestroyNow(obj); }
+		public static Object FindObjectOfType (Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+		public static Object[] FindObjectsOfType (Type type) {
+			return Host.objects.Where(g => g && g.activeInHierarchy).SelectMany(g => g.components.Where(type.IsInstanceOfType)).ToArray();
+		}
 	}
 
 	public class GameObject : Object {

@@ -22,25 +22,12 @@ public class CommandTests {
 		return item;
 	}
 
-	// A level's settings, its player on the ground, and the level's drop coin.
-	static BotCtrl Level (Action more) {
-		BotCtrl player = null;
-		Game.Scene(() => {
-			Registry registry = Game.Obj("Settings").AddComponent<Registry>();
-			registry.players = new[] { (player = Game.Player(Vector3.zero)).gameObject };
-			registry.coin = Add<Coin>("Coin").gameObject;
-			Game.Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100));
-			more();
-		});
-		Host.Frame();
-		return player;
-	}
-
 	[Fact]
 	public void CommandDispatch () {
 		Door door = null;
 		InventoryItem key = null;
-		BotCtrl player = Level(() => key = Item((door = Moving<Door>("Door", new Vector3(0, 2, 0))).gameObject, InventoryItem.commEnum.Open));
+		BotCtrl player = Game.Level(typeof(MiestasScene), r => key = Item((door = Moving<Door>("Door", new Vector3(0, 2, 0))).gameObject, InventoryItem.commEnum.Open));
+		Host.Frame();
 		key.SendMessage("OnTriggerEnter", player.collider);
 		Host.Seconds(1.2f);
 		Assert.Equal(2f, door.transform.position.y, 3);
@@ -68,7 +55,7 @@ public class CommandTests {
 		Door door = null; Motor motor = null; Grip grip = null; Sound sound = null; Trap trap = null;
 		Wall wall = null; Block block = null; Destroyer destroyer = null; Disabler disabler = null;
 		GameObject[] t = new GameObject[3];
-		BotCtrl player = Level(() => {
+		BotCtrl player = Game.Level(typeof(MiestasScene), r => {
 			door = Add<Door>("Door");
 			door.gameObject.AddComponent<CommandData>().rotation = new Vector3(0, -90, 0);
 			motor = Moving<Motor>("Motor", new Vector3(2, 0, 0));
@@ -86,6 +73,7 @@ public class CommandTests {
 			enabler.delayTime = 1;
 			enabler.targets = new[] { t[2] };
 		});
+		Host.Frame();
 		trap.SendMessage("OnCollisionEnter", new Collision { collider = player.collider });
 		Send(door, "Open"); Send(motor, "Open"); Send(grip, "Switch"); Send(sound, "Play"); Send(trap, "Deactivate");
 		Send(wall, "Disable"); Send(block, "Disable"); Send(destroyer, "Disable"); Send(disabler, "Kill");
@@ -238,7 +226,7 @@ public class CommandTests {
 		Action_HrotorgSound_01 hrotorg = null; Action_MiskasSound_00 miskas = null; Action_PelkeSound_01 pelke = null; Action_PelkeSound_00 wake = null;
 		Action_OlaPit_0 pit = null; Action_PelkeFloor floor = null; BaseAction[] actions = null;
 		Meska bear = null, beaver = null;
-		BotCtrl player = Level(() => {
+		BotCtrl player = Game.Level(typeof(MiestasScene), r => {
 			hrotorg = Act<Action_HrotorgSound_01>(); miskas = Act<Action_MiskasSound_00>(); pelke = Act<Action_PelkeSound_01>(); wake = Act<Action_PelkeSound_00>();
 			pit = Add<Action_OlaPit_0>("Pit");
 			pit.box = Game.Obj("Box", new Vector3(0, 3, 0));
@@ -256,6 +244,7 @@ public class CommandTests {
 			floor.wakeUpTrigger = wake.gameObject;
 			actions = new BaseAction[] { hrotorg, miskas, pelke, pit, floor, bearWakeUp, Add<Action_Start_Intro>("Intro"), Add<BaseAction>("Plain") };
 		});
+		Host.Frame();
 		hrotorg.soundRun.audio.Play(); miskas.soundBgFx.audio.Play(); miskas.soundRun.audio.volume = 0; pelke.soundRoar.audio.Play();
 		foreach (BaseAction action in actions) Send(action, "Execute");
 		Assert.Contains("<BaseAction : Execute ()>", Game.Log(Host.Frame));

@@ -4,19 +4,6 @@ using Xunit;
 public class EnemyTests {
 	public EnemyTests () { Game.Reset(); }
 
-	BotCtrl player;
-	Coin dropCoin;
-
-	// A level with its player standing on the ground at x 0, and the level's reusable drop coin.
-	void Level () {
-		Game.Level<MiestasScene>();
-		player = Registry.player.GetComponent<BotCtrl>();
-		player.transform.position = new Vector3(0, 0.05f, 0);
-		Game.Scene(() => dropCoin = MakeCoin("DropCoin", Vector3.zero));
-		dropCoin.gameObject.SetActive(false);
-		Registry.dropCoin = dropCoin.gameObject;
-	}
-
 	static Coin MakeCoin (string name, Vector3 at) {
 		GameObject go = Game.Obj(name, at), sphere = Game.Obj("Sphere", at);
 		go.AddComponent<SphereCollider>().isTrigger = true;
@@ -50,14 +37,14 @@ public class EnemyTests {
 
 	[Fact]
 	public void Bee () {
-		Level();
+		BotCtrl player = Game.Level(typeof(MiestasScene));
 		Registry.score = 2;
 		Bee bee = MakeBee(new Vector3(0, 1, -3), true, true);
 		GameObject coin = bee.coin;
 		Host.Seconds(1);
 		Assert.True(bee.smart.alert);
 		Assert.NotEqual(new Vector3(0, 0, -3), bee.transform.position);
-		player.transform.position = new Vector3(0, 0.05f, -6);
+		player.transform.position = new Vector3(0, 0, -6);
 		Host.Seconds(1);
 		Assert.Equal(90f, bee.transform.eulerAngles.y, 1);
 		Touch(bee, player);
@@ -75,7 +62,7 @@ public class EnemyTests {
 
 	[Fact]
 	public void Coins () {
-		Level();
+		BotCtrl player = Game.Level(typeof(MiestasScene));
 		Coin coin = null;
 		Game.Scene(() => coin = MakeCoin("Coin", new Vector3(2, 1, 0)));
 		Rotate spin = coin.sphere.GetComponent<Rotate>();
@@ -97,20 +84,20 @@ public class EnemyTests {
 		trap.SendMessage("OnCollisionEnter", hit);
 		Host.Frame();
 		Assert.Equal(0, Registry.score);
-		Assert.True(dropCoin.gameObject.activeInHierarchy);
+		Assert.True(Registry.dropCoin.activeInHierarchy);
 		Host.Seconds(0.4f);
-		Assert.False(dropCoin.gameObject.activeInHierarchy);
+		Assert.False(Registry.dropCoin.activeInHierarchy);
 		Host.Seconds(1.5f);
 		trap.SendMessage("OnCollisionEnter", hit);
 		Host.Frame();
 		Assert.True(player.isHit);
-		Assert.False(dropCoin.gameObject.activeInHierarchy);
+		Assert.False(Registry.dropCoin.activeInHierarchy);
 		Assert.Empty(Host.errors);
 	}
 
 	[Fact]
 	public void Inventory () {
-		Level();
+		BotCtrl player = Game.Level(typeof(MiestasScene));
 		Door door = null;
 		GameObject spot = null, shelf = null;
 		InventoryItem[] items = new InventoryItem[4];
@@ -254,7 +241,7 @@ public class EnemyTests {
 
 	[Fact]
 	public void SmartBeeAlertsOnTargetTagAndCalms () {
-		Level();
+		BotCtrl player = Game.Level(typeof(MiestasScene));
 		Bee bee = MakeBee(new Vector3(0, 0.5f, -3), true);
 		bee.heightMultiplier = 0;
 		GameObject crate = null;
@@ -264,7 +251,7 @@ public class EnemyTests {
 		crate.SetActive(false);
 		Host.Frame();
 		Assert.True(bee.smart.alert);
-		player.transform.position = new Vector3(0, 0.05f, 20);
+		player.transform.position = new Vector3(0, 0, 20);
 		Host.Seconds(2.9f);
 		Assert.True(bee.smart.alert);
 		Host.Seconds(0.2f);
@@ -273,7 +260,7 @@ public class EnemyTests {
 
 	[Fact]
 	public void DizzyBeeDropsItsCoinOnceAndDies () {
-		Level();
+		BotCtrl player = Game.Level(typeof(MiestasScene));
 		Bee bee = MakeBee(new Vector3(0, 1, -3), false, true);
 		GameObject coin = bee.coin;
 		Host.Seconds(1);
@@ -304,7 +291,7 @@ public class EnemyTests {
 
 	[Fact]
 	public void ItemsStackAndRespace () {
-		Level();
+		BotCtrl player = Game.Level(typeof(MiestasScene));
 		GameObject[] items = new GameObject[3];
 		Game.Scene(() => { for (int i = 0; i < 3; i++) items[i] = Game.Obj("Key" + i, new Vector3(5, 1, 0), "Key"); });
 		Inventory inv = player.GetComponent<Inventory>();

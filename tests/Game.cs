@@ -64,21 +64,26 @@ public static class Game {
 		go.AddComponent<CapsuleCollider>();
 		go.AddComponent<AudioSource>();
 		go.AddComponent<Inventory>();
-		return go.AddComponent<BotCtrl>();
+		go.AddComponent<BotCtrl>();
+		go.AddComponent<WindTubesActivator>();
+		return go.GetComponent<BotCtrl>();
 	}
 
-	/// <summary>A level: the settings object with its Registry, the scene script, the player on a ground box, the main camera.</summary>
-	public static T Level<T> (Vector3 playerPosition = default(Vector3)) where T : Component {
-		T scene = null;
+	/// <summary>A level: the settings object with its Registry, the scene script, the player on a ground box, the main camera,
+	/// the level's drop coin (hidden until a hit drops it), and the objects `more` builds in the same load. Returns the player.</summary>
+	public static BotCtrl Level (Type scene, Action<Registry> more = null, Vector3 playerPosition = default(Vector3)) {
+		BotCtrl player = null;
 		Scene(() => {
 			Registry registry = Obj("Settings").AddComponent<Registry>();
-			scene = Obj("Scene").AddComponent<T>();
-			registry.sceneObject = scene.gameObject;
-			registry.players = new[] { Player(playerPosition).gameObject };
+			registry.sceneObject = Obj("Scene").AddComponent(scene).gameObject;
+			registry.players = new[] { (player = Player(playerPosition)).gameObject };
 			Box("Ground", playerPosition + new Vector3(0, -0.5f, 0), new Vector3(1000, 1, 1000));
 			Obj("Main Camera", playerPosition + new Vector3(0, 2, -10), "MainCamera").AddComponent<Camera>().gameObject.AddComponent<CameraController>().target = registry.players[0];
+			registry.coin = Obj("Coin").AddComponent<Coin>().gameObject;
+			registry.coin.SetActive(false);
+			if (more != null) more(registry);
 		});
-		return scene;
+		return player;
 	}
 
 	/// <summary>What the game printed while the action ran.</summary>

@@ -14,23 +14,15 @@ public class LevelTests {
 	GameObject frontBg;
 	readonly Dictionary<string, VCButtonBase> vc = new Dictionary<string, VCButtonBase>();
 
-	// A level as a scene holds it: settings with Registry, the scene script with its front background, the player
-	// on the ground, the main camera and the HUD.
-	BaseScene Enter (Type type, Vector3 at = default(Vector3), Action<Registry, BaseScene> fill = null) {
-		BaseScene scene = null;
+	// A level as Game.Level builds it, with the scene's front background and the HUD.
+	void Enter (Type type, Vector3 at = default(Vector3), Action<Registry, BaseScene> fill = null) {
 		vc.Clear();
-		Game.Scene(() => {
-			Registry reg = Game.Obj("Settings").AddComponent<Registry>();
-			scene = (BaseScene)Game.Obj("Scene").AddComponent(type);
+		Game.Level(type, reg => {
+			BaseScene scene = (BaseScene)reg.sceneObject.GetComponent(type);
 			type.GetField("frontBg").SetValue(scene, frontBg = Game.Obj("FrontBg"));
-			reg.sceneObject = scene.gameObject;
-			reg.players = new[] { Game.Player(at).gameObject };
-			Game.Box("Ground", at + new Vector3(0, -0.6f, 0), new Vector3(1000, 1, 1000));
-			Game.Obj("Main Camera", at + new Vector3(0, 2, -10), "MainCamera").AddComponent<Camera>().gameObject.AddComponent<CameraController>().target = reg.players[0];
 			BuildHud();
 			if (fill != null) fill(reg, scene);
-		});
-		return scene;
+		}, at);
 	}
 
 	// The HUD: UIControls on the object tagged "Controls", its parts, and the VC buttons (Pause, Skip and Buy are
@@ -204,9 +196,7 @@ public class LevelTests {
 
 	[Fact]
 	public void ClockAndScoreLabel () {
-		Registry.sceneIndex = Registry.MIESTAS_INDEX;
-		Game.Scene(BuildHud);
-		Registry.totalScore = 10;
+		Enter(typeof(MiestasScene), default(Vector3), (reg, scene) => { for (int i = 0; i < 10; i++) Game.Obj("Coin").AddComponent<Coin>(); });
 		Registry.achievementScorePercentage = 0.5f;
 		Registry.score = 4;
 		Host.Frame();
@@ -269,6 +259,8 @@ public class LevelTests {
 		Assert.True(reg.players[1].active && !reg.players[0].active && !reg.players[2].active && Registry.active_player_id == 1);
 		Assert.Same(reg.players[1], Registry.player);
 		Assert.Same(reg.players[1], Camera.main.GetComponent<CameraController>().target);
+		Key(KeyCode.Keypad0);
+		Assert.Equal((Vector3)Registry.playerData[0]["position"], reg.players[1].transform.position);
 		Assert.Empty(Host.errors);
 	}
 

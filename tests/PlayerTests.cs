@@ -6,22 +6,11 @@ public class PlayerTests {
 	BotCtrl p;
 	public PlayerTests () { Game.Reset(); }
 
-	// A level as Game.Level builds it, plus the drop coin, the wind-tube holder on the player and the extras.
-	BotCtrl Level (Action<Registry> extra = null) {
+	// A fresh start in a level (Game.Level, `more` built with it), three frames in.
+	void Level (Action<Registry> more = null) {
 		Game.Reset();
-		Game.Scene(() => {
-			Registry r = Game.Obj("Settings").AddComponent<Registry>();
-			r.sceneObject = Game.Obj("Scene").AddComponent<MiestasScene>().gameObject;
-			r.players = new[] { Game.Player(Vector3.zero).gameObject };
-			r.players[0].AddComponent<WindTubesActivator>();
-			r.coin = Game.Obj("Coin").AddComponent<Coin>().gameObject;
-			r.coin.SetActive(false);
-			Game.Box("Ground", new Vector3(0, -0.5f, 0), new Vector3(1000, 1, 1000));
-			Game.Obj("Main Camera", new Vector3(0, 2, -10), "MainCamera").AddComponent<Camera>().gameObject.AddComponent<CameraController>().target = r.players[0];
-			if (extra != null) extra(r);
-		});
+		p = Game.Level(typeof(MiestasScene), more);
 		Host.Frames(3);
-		return p = Registry.player.GetComponent<BotCtrl>();
 	}
 	static GameObject Trigger (string name, Vector3 at, string tag = "Untagged") {
 		GameObject g = Game.Box(name, at, Vector3.one);
