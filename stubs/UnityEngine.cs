@@ -78,7 +78,6 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () where T : class { return GetComponent(typeof(T)) as T; }
 		public Component GetComponent (Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c)); }
-		public T[] GetComponents<T> () where T : class { return components.OfType<T>().ToArray(); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) where T : class {
 			var list = new List<T>();
 			if (includeInactive || activeInHierarchy) {
@@ -92,7 +91,6 @@ namespace UnityEngine {
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
 			bool received = false;
@@ -104,10 +102,8 @@ namespace UnityEngine {
 		}
 		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-		public static GameObject Find (string name) { return Host.objects.FirstOrDefault(g => g && g.activeInHierarchy && g.name == name); }
 		public static GameObject FindWithTag (string tag) { return Host.objects.FirstOrDefault(g => g && g.activeInHierarchy && g.tag == tag); }
 		public static GameObject FindGameObjectWithTag (string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag (string tag) { return Host.objects.Where(g => g && g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 
 	public class Component : Object {
@@ -116,8 +112,6 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T> () where T : class { return gameObject.GetComponent<T>(); }
-		public Component GetComponent (Type type) { return gameObject.GetComponent(type); }
-		public T[] GetComponents<T> () where T : class { return gameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) where T : class { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(methodName, value, options); }
 		public void SendMessage (string methodName, SendMessageOptions options) { gameObject.SendMessage(methodName, null, options); }
@@ -125,7 +119,6 @@ namespace UnityEngine {
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
-		public Camera camera { get { return gameObject.camera; } }
 	}
 
 	public class Behaviour : Component {
@@ -141,16 +134,9 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Behaviour {
-		public bool useGUILayout = true;
-		public void Invoke (string methodName, float time) { Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = -1 }); }
-		public void InvokeRepeating (string methodName, float time, float repeatRate) { Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate }); }
-		public void CancelInvoke () { Host.invokes.RemoveAll(i => i.owner == (object)this); }
-		public void CancelInvoke (string methodName) { Host.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-		public bool IsInvoking (string methodName) { return Host.invokes.Any(i => i.owner == (object)this && i.method == methodName); }
+		public void Invoke (string methodName, float time) { Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time }); }
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-		public Coroutine StartCoroutine (string methodName) { return StartCoroutine((IEnumerator)Host.Method(GetType(), methodName, 0).Invoke(this, null)); }
 		public void StopAllCoroutines () { Host.coroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; }); }
-		public static void print (object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -183,13 +169,7 @@ namespace UnityEngine {
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild (int index) { return children[index]; }
 		public IEnumerator GetEnumerator () { return children.ToList().GetEnumerator(); }
 
 		public Vector3 TransformPoint (Vector3 p) {
@@ -202,16 +182,11 @@ namespace UnityEngine {
 			local = Quaternion.Inverse(localRotation) * local;
 			return new Vector3(local.x / localScale.x, local.y / localScale.y, local.z / localScale.z);
 		}
-		public void Translate (Vector3 translation) { position += rotation * translation; }
-		public void Rotate (Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-		public void Rotate (float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void RotateAround (Vector3 point, Vector3 axis, float angle) {
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void LookAt (Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-		public void LookAt (Transform target) { LookAt(target.position); }
 		public Transform Find (string path) {
 			Transform t = this;
 			foreach (string part in path.Split('/')) {
@@ -224,26 +199,14 @@ namespace UnityEngine {
 
 	// ---- values ----
 
-	public struct Vector2 {
-		public float x, y;
-		public Vector2 (float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2(v.x, v.y); }
-		public static implicit operator Vector3 (Vector2 v) { return new Vector3(v.x, v.y, 0); }
-	}
-
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) : this(x, y, 0) {}
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
-		public static Vector3 back { get { return new Vector3(0, 0, -1); } }
 		public float this[int i] {
 			get { return i == 0 ? x : i == 1 ? y : z; }
 			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
@@ -251,7 +214,6 @@ namespace UnityEngine {
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 		public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public void Normalize () { this = normalized; }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -264,7 +226,6 @@ namespace UnityEngine {
 		public override int GetHashCode () { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 		public override string ToString () { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Dot (Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross (Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static Vector3 Scale (Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
@@ -297,12 +258,6 @@ namespace UnityEngine {
 		// Unity's order: around z, then x, then y.
 		public static Quaternion Euler (float x, float y, float z) { return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward); }
 		public static Quaternion Euler (Vector3 e) { return Euler(e.x, e.y, e.z); }
-		public static Quaternion LookRotation (Vector3 forward) {
-			forward = forward.normalized;
-			float yaw = Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
-			float pitch = -(float)Math.Asin(Mathf.Clamp(forward.y, -1, 1)) * Mathf.Rad2Deg;
-			return Euler(pitch, yaw, 0);
-		}
 		public Vector3 eulerAngles {
 			get {
 				float m12 = 2 * (y * z - x * w), m02 = 2 * (x * z + y * w), m22 = 1 - 2 * (x * x + y * y);
@@ -325,7 +280,6 @@ namespace UnityEngine {
 		public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
 		public static Color cyan { get { return new Color(0, 1, 1); } }
 		public static Color magenta { get { return new Color(1, 0, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static bool operator == (Color p, Color q) { return p.r == q.r && p.g == q.g && p.b == q.b && p.a == q.a; }
 		public static bool operator != (Color p, Color q) { return !(p == q); }
 		public override bool Equals (object o) { return o is Color c && this == c; }
@@ -336,22 +290,19 @@ namespace UnityEngine {
 	public struct Rect {
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public bool Contains (Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
 	}
 
 	public struct Bounds {
 		public Vector3 center, extents;
 		public Bounds (Vector3 center, Vector3 size) { this.center = center; extents = size / 2f; }
-		public Vector3 size { get { return extents * 2f; } set { extents = value / 2f; } }
+		public Vector3 size { get { return extents * 2f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
-		public bool Contains (Vector3 p) { return Inside(p.x, 0) && Inside(p.y, 1) && Inside(p.z, 2); }
-		bool Inside (float v, int i) { return v >= min[i] && v <= max[i]; }
 		public bool Intersects (Bounds o) { return min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z; }
 	}
 
 	public struct LayerMask {
-		// The project's layer names: Unity's built-in ones, and those a scene builder adds.
+		// The project's layer names: Unity's built-in ones.
 		public static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
 			"", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "" };
 		public int value;
@@ -365,20 +316,14 @@ namespace UnityEngine {
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float Epsilon = float.Epsilon;
 		public static float Abs (float f) { return Math.Abs(f); }
-		public static int Abs (int v) { return Math.Abs(v); }
 		public static float Sin (float f) { return (float)Math.Sin(f); }
 		public static float Cos (float f) { return (float)Math.Cos(f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2(y, x); }
-		public static float Sqrt (float f) { return (float)Math.Sqrt(f); }
 		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
 		public static float Floor (float f) { return (float)Math.Floor(f); }
-		public static int FloorToInt (float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt (float f) { return (int)Math.Round(f); }
-		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
-		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Clamp (float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
@@ -391,7 +336,6 @@ namespace UnityEngine {
 			return a + delta * Clamp01(t);
 		}
 		public static float MoveTowards (float current, float target, float maxDelta) { return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta; }
-		public static bool Approximately (float a, float b) { return Abs(a - b) < 1e-6f * Max(1f, Max(Abs(a), Abs(b))); }
 	}
 
 	public static class Random {
@@ -407,7 +351,6 @@ namespace UnityEngine {
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup { get { return Host.clock; } }
 	}
 
 	// ---- input ----
@@ -425,20 +368,17 @@ namespace UnityEngine {
 		internal static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static float GetAxis (string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static bool GetButton (string buttonName) { return held.Contains(buttonName); }
 		public static bool GetButtonDown (string buttonName) { return down.Contains(buttonName); }
 		public static bool GetKey (KeyCode key) { return held.Contains(key.ToString()); }
 		public static bool GetKeyDown (KeyCode key) { return down.Contains(key.ToString()); }
 		// A key by its name ("r", "return"): the KeyCode of that name, in any case.
 		public static bool GetKey (string name) { return held.Any(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase)); }
-		public static bool GetKeyDown (string name) { return down.Any(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase)); }
 		public static bool GetMouseButton (int button) { return GetKey(KeyCode.Mouse0 + button); }
 	}
 
 	// ---- physics ----
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 	[Flags] public enum RigidbodyConstraints {
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32,
@@ -449,21 +389,16 @@ namespace UnityEngine {
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
 	}
 
 	public class Collision {
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 	}
 
 	public abstract class Collider : Component {
 		public bool enabled = true;
 		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		protected abstract Bounds LocalBounds ();
 		// Axis-aligned world box of the collider (rotation is not followed: the levels' boxes are upright).
 		public Bounds bounds {
@@ -495,22 +430,18 @@ namespace UnityEngine {
 	}
 
 	public class Rigidbody : Component {
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation;
+		public Vector3 velocity;
+		public float mass = 1f, drag;
+		public bool useGravity = true, freezeRotation;
 		public RigidbodyConstraints constraints;
 		public RigidbodyInterpolation interpolation;
 		internal Vector3 force;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void AddForce (Vector3 f, ForceMode mode = ForceMode.Force) {
-			if (mode == ForceMode.Force) force += f;
-			else if (mode == ForceMode.Acceleration) force += f * mass;
-			else velocity += mode == ForceMode.Impulse ? f / mass : f;
-		}
+		public void AddForce (Vector3 f) { force += f; }
 		// One physics step: forces, gravity and drag change the velocity, the velocity moves the body, and a
 		// falling body comes to rest on top of a solid box it reaches (the only collision response).
 		internal void Step (float dt) {
-			if (isKinematic || !gameObject.activeInHierarchy) { force = Vector3.zero; return; }
+			if (!gameObject.activeInHierarchy) { force = Vector3.zero; return; }
 			velocity += (force / mass + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
 			force = Vector3.zero;
 			velocity *= Mathf.Clamp01(1f - drag * dt);
@@ -543,16 +474,8 @@ namespace UnityEngine {
 						if (c.enabled) RayBox(origin, dir, c, distance, ref hitInfo);
 			return hitInfo.collider != null;
 		}
-		public static bool Raycast (Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, layerMask);
-		}
 		public static bool Linecast (Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) {
 			return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
-		}
-		public static bool Linecast (Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) {
-			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask);
 		}
 		// Slab test of a ray against the collider's box; keeps the nearest hit. A ray starting inside a box misses it.
 		static void RayBox (Vector3 o, Vector3 d, Collider c, float maxDistance, ref RaycastHit hit) {
@@ -581,27 +504,23 @@ namespace UnityEngine {
 
 	public class Renderer : Component { public bool enabled = true; }
 	public class ParticleSystem : Component {
-		public bool isPlaying { get; private set; }
-		public void Play () { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
+		public void Play () {}
+		public void Stop () {}
 	}
 
 	public class Camera : Behaviour {
-		public float fieldOfView = 60f;
 		public static Camera main { get { return Host.objects.Where(g => g && g.activeInHierarchy && g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled); } }
 	}
 
 	public class AudioClip : Object {}
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, playOnAwake = true, mute;
+		public float volume = 1f;
+		public bool playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		void OnEnable () { if (playOnAwake && clip) Play(); }
 		public void Play () { isPlaying = true; }
 		public void Stop () { isPlaying = false; }
-		public void Pause () { isPlaying = false; }
-		public void PlayOneShot (AudioClip clip, float volumeScale = 1f) {}
 		public static void PlayClipAtPoint (AudioClip clip, Vector3 position, float volume = 1f) {}
 	}
 	public static class AudioListener {
@@ -623,9 +542,6 @@ namespace UnityEngine {
 		public void SetBool (string name, bool value) { parameters[name] = value; }
 		public bool GetBool (string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
 		public void SetFloat (string name, float value) { parameters[name] = value; }
-		public float GetFloat (string name) { object v; return parameters.TryGetValue(name, out v) ? (float)v : 0f; }
-		public void SetInteger (string name, int value) { parameters[name] = value; }
-		public int GetInteger (string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
 		public void SetLayerWeight (int layer, float weight) { weights[layer] = weight; }
 		public float GetLayerWeight (int layer) { float w; return weights.TryGetValue(layer, out w) ? w : layer == 0 ? 1f : 0f; }
 		public void Play (string stateName, int layer = 0) { states[layer] = stateName; }
@@ -644,20 +560,17 @@ namespace UnityEngine {
 
 	public static class Application {
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get; internal set; } = "";
 		// The scene asked for is built at the end of the frame, after the current one is cleared.
 		public static void LoadLevel (string name) { Host.pendingLevel = name; }
 		public static void LoadLevel (int index) { Host.pendingLevel = index.ToString(); }
-		public static void Quit () {}
 	}
 
-	public struct Resolution { public int width, height, refreshRate; }
+	public struct Resolution { public int width, height; }
 	public static class Screen {
-		public static Resolution currentResolution { get; private set; } = new Resolution { width = 1280, height = 720, refreshRate = 60 };
+		public static Resolution currentResolution { get; } = new Resolution { width = 1280, height = 720 };
 		public static int width { get { return currentResolution.width; } }
 		public static int height { get { return currentResolution.height; } }
-		public static void SetResolution (int width, int height, bool fullscreen) { currentResolution = new Resolution { width = width, height = height, refreshRate = 60 }; }
 	}
 
 	public static class iPhoneSettings { public static bool screenCanDarken; }
@@ -674,21 +587,14 @@ namespace UnityEngine {
 		static T Get<T> (string key, T defaultValue) { object v; return values.TryGetValue(key, out v) && v is T t ? t : defaultValue; }
 		public static string GetString (string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static int GetInt (string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat (string key, float defaultValue = 0f) { return Get(key, defaultValue); }
 		public static void SetString (string key, string value) { values[key] = value; }
 		public static void SetInt (string key, int value) { values[key] = value; }
-		public static void SetFloat (string key, float value) { values[key] = value; }
-		public static bool HasKey (string key) { return values.ContainsKey(key); }
-		public static void DeleteKey (string key) { values.Remove(key); }
-		public static void DeleteAll () { values.Clear(); }
-		public static void Save () {}
 	}
 
 	// ---- GUI: nothing is drawn; the texts of a frame are kept, and a host click presses the button with that text ----
 
 	public static class GUI {
 		public static Color color = Color.white;
-		public static int depth;
 		public static bool Button (Rect position, string text) { Host.guiTexts.Add(text); return text == Host.clickedButton; }
 		public static void Box (Rect position, string text) { Host.guiTexts.Add(text); }
 		public static void Label (Rect position, string text) { Host.guiTexts.Add(text); }
@@ -732,24 +638,18 @@ namespace UnityEngine {
 
 	// ---- coroutines ----
 
-	public class YieldInstruction {}
-	public class WaitForSeconds : YieldInstruction {
-		internal float seconds;
-		public WaitForSeconds (float seconds) { this.seconds = seconds; }
-	}
-	public class Coroutine : YieldInstruction {
+	// The scripts' coroutines yield null: each step runs one frame after the last.
+	public class Coroutine {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal float resumeAt;
 		internal int resumeFrame;
-		internal Coroutine waitFor;
 		internal bool done;
 	}
 
 	// ---- the host: what the engine does around the scripts ----
 
 	public static class Host {
-		internal class Invocation { public MonoBehaviour owner; public string method; public float due, repeat; }
+		internal class Invocation { public MonoBehaviour owner; public string method; public float due; }
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -758,7 +658,6 @@ namespace UnityEngine {
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static List<Component> deferred;
 		static float fixedTime;
-		internal static float clock;
 		internal static string pendingLevel, clickedButton;
 		/// <summary>The length of one frame in seconds (before Time.timeScale).</summary>
 		public static float frameTime = 0.02f;
@@ -806,7 +705,6 @@ namespace UnityEngine {
 
 		public static void Frame () {
 			Time.frameCount++;
-			clock += frameTime;
 			Time.deltaTime = frameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (Component c in Live()) if (!started.Contains(c) && ((Behaviour)c).enabled) { started.Add(c); Call(c, "Start"); }
@@ -820,11 +718,11 @@ namespace UnityEngine {
 			Each("Update");
 			foreach (Invocation inv in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToList()) {
 				if (!invokes.Contains(inv)) continue;
-				if (inv.repeat > 0) inv.due += inv.repeat; else invokes.Remove(inv);
+				invokes.Remove(inv);
 				if (!inv.owner.destroyed) Call(inv.owner, inv.method, null, false, true);
 			}
 			foreach (Coroutine co in coroutines.ToList())
-				if (!co.done && co.resumeAt <= Time.time && co.resumeFrame <= Time.frameCount && (co.waitFor == null || co.waitFor.done)) Resume(co);
+				if (!co.done && co.resumeFrame <= Time.frameCount) Resume(co);
 			coroutines.RemoveAll(c => c.done);
 			Each("LateUpdate");
 			guiTexts.Clear();
@@ -902,11 +800,7 @@ namespace UnityEngine {
 			return co;
 		}
 		static void Resume (Coroutine co) {
-			co.waitFor = null;
-			if (co.owner.destroyed || !co.routine.MoveNext()) { co.done = true; return; }
-			object y = co.routine.Current;
-			if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
-			else if (y is Coroutine inner) co.waitFor = inner;
+			if (co.owner.destroyed || !co.routine.MoveNext()) co.done = true;
 			else co.resumeFrame = Time.frameCount + 1;
 		}
 
