@@ -55,8 +55,9 @@ static class Program {
 
 	static void Report () {
 		string at = player ? player.transform.position.ToString() : "-";
-		Console.WriteLine(string.Format("[{0,6:F2}s] scene={1} player={2} score={3}/{5} fade={4:F2}", Time.time,
-			Application.loadedLevelName == "" ? "menu02" : Application.loadedLevelName, at, Registry.score, ScreenFade.CurrentAlpha, Registry.totalScore));
+		Console.WriteLine(string.Format("[{0,6:F2}s] scene={1} player={2} score={3}/{5} fade={4:F2} billing={6} ({8}) bought={7}", Time.time,
+			Application.loadedLevelName == "" ? "menu02" : Application.loadedLevelName, at, Registry.score, ScreenFade.CurrentAlpha, Registry.totalScore,
+			Registry.isBillingSupported ? "supported" : "-", Registry.nupirkta, GoogleIAB.lastRequest));
 	}
 
 	// ---- the scenes ----
@@ -103,6 +104,7 @@ static class Program {
 	static void PlayerSelect () {
 		GameObject[] characters = Row("Character", 3, 4);
 		MainCamera(new Vector3(0, 1, -6)).AddComponent<Swap>().objects = characters;
+		Obj("Billing").AddComponent<GooIABEventListener>();  // hears billing's answer to PlayerScene's init
 		PlayerScene screen = Obj("PlayerScene").AddComponent<PlayerScene>();
 		screen.players = characters;
 		screen.loadingLabel = Obj("Loading");

@@ -77,8 +77,8 @@ public class CircleMovement : MonoBehaviour
 
         if (axis == axisEnum.X)
         {
-            x = x0 + (Mathf.Cos(radian) * radius * vMultiplier);
-            y = y0 - (Mathf.Sin(radian) * radius * hMultiplier);
+            x = x0 + (Mathf.Cos(radian) * radius * hMultiplier);
+            y = y0 - (Mathf.Sin(radian) * radius * vMultiplier);
             z = z0;
         }
         else

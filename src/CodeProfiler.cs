@@ -106,6 +106,7 @@ public class CodeProfiler : MonoBehaviour {
         stopwatch = new Stopwatch();
         stack = new Stack<ProfilerRecording>(100);
 
+        frameCount = 0;
         running = true;
         instance = inst;
 

@@ -9,7 +9,7 @@ public class InWater : CallaNixObject
 	public string dependentTag = "Player";
 	
 	/// <summary>
-	/// Setting this replays the trigger callbacks for the object already inside, because Unity
+	/// Setting this gives or takes the water's effect on the object already inside, because Unity
 	/// raises no new enter or exit when only the flag changes.
 	/// </summary>
 	public bool enabled {
@@ -18,8 +18,7 @@ public class InWater : CallaNixObject
 		}
 		set {
 			_enabled = value;
-			if (_enabled == true && isInTrigger == true)OnTriggerEnter(dependentObj.collider);
-			if (_enabled == false && isInTrigger == true)OnTriggerExit(dependentObj.collider);
+			if (isInTrigger == true && dependentTag == "Player")dependentObj.GetComponent<BotCtrl>().isInWater = _enabled;
 		}
 	}
 	

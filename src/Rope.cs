@@ -35,9 +35,10 @@ public class Rope : MonoBehaviour {
 			inPosition = (player.transform.localPosition == hangPoint);
 		}
 
-		// Toward the pushed side's limit while held with input, otherwise back to rest.
+		// Toward the pushed side's limit while held with input, otherwise back to rest. A ledge
+		// stays still.
 		float target = 0;
-		if (inPosition && userInput)
+		if (inPosition && userInput && gameObject.tag != "edge")
 			target = (movingDirection > 0) ? maxAngle : ((movingDirection < 0) ? minAngle : 0);
 		currentAngle = Mathf.MoveTowards(currentAngle, target, swingSpeed * Time.deltaTime);
 		// currentAngle is positive toward the player's h > 0; swingAxis turns it in the world plane
@@ -46,8 +47,9 @@ public class Rope : MonoBehaviour {
 	}
 
 	void OnTriggerEnter (Collider other) {
-		if (other.gameObject.tag == "Player" && timeToGrab <= 0 && !activated) {
-			BotCtrl bot = other.gameObject.GetComponent<BotCtrl>();
+		BotCtrl bot = other.gameObject.GetComponent<BotCtrl>();
+		// A player already hanging lets go with Jump before another rope takes them.
+		if (other.gameObject.tag == "Player" && timeToGrab <= 0 && !activated && !bot.isHanging) {
 			player = other.gameObject;
 			activated = true;
 			player.transform.parent = transform;

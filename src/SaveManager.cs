@@ -20,6 +20,9 @@ public static class SaveManager {
 		Registry.audioOn = PlayerPrefs.GetInt("audioOn", Registry.audioOn ? 1 : 0) == 1;
 		Registry.showControls = PlayerPrefs.GetInt("showControls", Registry.showControls ? 1 : 0) == 1;
 		Registry.currentQuality = PlayerPrefs.GetInt("currentQuality", Registry.currentQuality);
+		AudioListener.pause = !Registry.audioOn;
+		AudioListener.volume = Registry.audioOn ? 1 : 0;
+		QualitySettings.SetQualityLevel(Registry.currentQuality, true);
 		Registry.nupirkta = PlayerPrefs.GetString(pirkimoIndeksas, "") == PIRKIMO_KVITAS ? "taip" : "ne";
 	}
 

@@ -1,7 +1,8 @@
 // Stand-in for the Google billing plug-in (GoogleIAB, GoogleIABManager, GooglePurchase, GoogleSkuInfo,
 // Prime31.MonoBehaviourGUI): a stand-in written from its callers in src/, not the maker's code.
-// A billing service that owns nothing: requests are recorded, the inventory comes back empty, no
-// purchase succeeds, and only a test's own Raise* call delivers any other answer. No key, no receipt.
+// A billing service that is reachable but owns nothing: init answers supported, requests are recorded,
+// the inventory comes back empty, no purchase succeeds, and only a test's own Raise* call delivers any
+// other answer. No key, no receipt.
 using UnityEngine;
 using System;
 using System.Collections.Generic;
@@ -10,7 +11,10 @@ public static class GoogleIAB {
 	// The last request, for tests: "init", "queryInventory sku,...", "purchaseProduct sku".
 	public static string lastRequest;
 
-	public static void init (string publicKey) { lastRequest = "init"; }
+	public static void init (string publicKey) {
+		lastRequest = "init";
+		GoogleIABManager.RaiseBillingSupported();
+	}
 
 	public static void queryInventory (string[] skus) {
 		lastRequest = "queryInventory " + string.Join(",", skus);

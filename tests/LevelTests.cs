@@ -82,9 +82,12 @@ public class LevelTests {
 			foreach (bool direct in new[] { true, false }) {
 				Game.Reset();
 				PlayerPrefs.SetInt("audioOn", 0);
+				PlayerPrefs.SetInt("currentQuality", 0);
 				if (!direct) Registry.sceneIndex = Registry.MIESTAS_INDEX;  // as the menu leaves it
 				Enter(type);
 				Assert.Equal(!direct || type == typeof(IntroScene), Registry.audioOn);
+				Assert.Equal(Registry.audioOn, !AudioListener.pause);  // loaded settings reach the engine
+				Assert.Equal(Registry.audioOn ? 2 : 0, QualitySettings.GetQualityLevel());
 				if (!direct) continue;
 				Host.Seconds(5f);  // every opening fade (and Miskas/Pelke/Namas's fade back) has ended
 				Assert.True(!hud.loadingLabel.active && Application.loadedLevelName == "");

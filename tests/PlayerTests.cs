@@ -82,6 +82,10 @@ public class PlayerTests {
 		Assert.Equal(5f, speed(r => water = Trigger("Water", Vector3.zero).AddComponent<InWater>()), 3);
 		Enter(water);
 		Assert.Equal(2.5f, Run(1, 2), 3);
+		water.Disable();  // switched while the player is inside
+		Assert.Equal(5f, Run(1, 2), 3);
+		water.Switch();
+		Assert.Equal(2.5f, Run(1, 2), 3);
 	}
 
 	[Fact]
@@ -245,6 +249,27 @@ public class PlayerTests {
 	}
 
 	[Fact]
+	public void OneRopeAtATimeAndLedgesHoldStill () {
+		Rope rope = null, other = null, edge = null;
+		Level(r => {
+			rope = Trigger("Rope", new Vector3(0, 4, 1)).AddComponent<Rope>();
+			other = Trigger("Other", new Vector3(0, 4, 2)).AddComponent<Rope>();
+			edge = Trigger("Edge", new Vector3(0, 2, 1), "edge").AddComponent<Rope>();
+		});
+		Enter(rope);
+		Enter(other);  // a hanging player lets go first
+		Assert.True(p.hangObj == rope.transform && !other.activated);
+		Jump();
+		Host.Seconds(2);
+		Enter(edge);
+		Host.Seconds(1);
+		Run(-0.3f, 50);  // a weak push away from the ledge
+		Assert.True(p.isOnEdge);
+		Assert.Equal(0f, edge.currentAngle);
+		Assert.Empty(Host.errors);
+	}
+
+	[Fact]
 	public void CameraJob () {
 		SmoothFollow2 follow = null;
 		Level(r => { follow = Game.Obj("Follower", new Vector3(0, 10, 10)).AddComponent<SmoothFollow2>(); follow.target = r.players[0].transform; });
@@ -306,6 +331,11 @@ public class PlayerTests {
 		Assert.Equal(dz, p.transform.position.z - circle.transform.position.z, 3); // rides along
 		Enter(circle, "OnTriggerExit");
 		Assert.Null(p.transform.parent);
+		circle.axis = CircleMovement.axisEnum.X;
+		circle.hMultiplier = 2;
+		circle.degree = 89;
+		Host.Frame();
+		Assert.Equal(4f, circle.transform.position.y, 3);  // lowest point radius * vMultiplier below, where the gizmo marks it
 		Enter(tube);
 		Host.Frames(3);
 		Assert.True(p.isInTunnel && p.rigidbody.velocity.y > 5);

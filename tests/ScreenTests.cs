@@ -136,11 +136,12 @@ public class ScreenTests {
 			cam = Game.Obj("Main Camera", new Vector3(0, 1, -6), "MainCamera");
 			cam.AddComponent<Camera>();
 			cam.AddComponent<Swap>().objects = chars;
-			Game.Obj("PlayerScene").AddComponent<PlayerScene>().players = chars;
 			Listener();
+			Game.Obj("PlayerScene").AddComponent<PlayerScene>().players = chars;
 			foreach (string b in new[] { "Next", "Prev", "Choose" }) Button(b);
 		});
-		Assert.Equal("init", GoogleIAB.lastRequest);
+		Assert.True(Registry.isBillingSupported);  // init answered
+		Assert.Equal("queryInventory full_version", GoogleIAB.lastRequest);
 		Host.Frame();
 		Tap("Next"); Tap("Next"); Key(KeyCode.LeftArrow);
 		Host.Seconds(1f);

@@ -105,6 +105,11 @@ public class ToolTests {
 
 	[Fact]
 	public void ProfilerRules () {
+		global::CodeProfiler.Begin("Old");
+		global::CodeProfiler.End();
+		Host.Frames(1000);
+		Application.LoadLevel("menu");  // destroys the profiler's object; the next Begin makes a new one
+		Host.Frame();
 		global::CodeProfiler.Begin("Outer");
 		global::CodeProfiler.Begin("Inner");
 		global::CodeProfiler.End("Outer");
@@ -113,6 +118,7 @@ public class ToolTests {
 		Assert.Null(second.GetComponent<CodeProfiler>());
 		string log = Report(() => {});
 		Assert.Single(Regex.Matches(log, "Avg frame time"));
+		Assert.True(double.Parse(Regex.Match(log, "Avg frame time: ([0-9.]+)ms").Groups[1].Value) >= 15);  // frames sleep 20 ms
 		Assert.Contains("Unmatched Begin() and End()? stack count=1", log);
 		Assert.Matches(@"\nInner +[0-9.]+% +[0-9.]+ms +[0-9.]+ +[1-9][0-9.]*ms", log);
 		Assert.Matches(@"\nOuter +0\.000% +0\.000ms +[0-9.]+ +0\.000ms", log);
