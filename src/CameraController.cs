@@ -50,8 +50,8 @@ public class CameraController : CallaNixObject
     void Start()
     {
         Vector3 angles = transform.eulerAngles;
-        xDeg = angles.x;
-        yDeg = angles.y;
+        xDeg = angles.y;
+        yDeg = angles.x;
 
         ChangeDistance(distance);
 
@@ -67,9 +67,10 @@ public class CameraController : CallaNixObject
         // Kept so ZoomOut can return to the starting distance.
         distance0 = distance;
         // Lets the first RotateBehindTarget read the bot's heading; that method clears the flag
-        // again.
+        // again. A target that Update has still to find by its tag is turned to at the first
+        // move key.
         changeRotation = true;
-        RotateBehindTarget();
+        if (target) RotateBehindTarget();
     }
 
     void Update()

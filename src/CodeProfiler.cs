@@ -250,7 +250,8 @@ public class CodeProfiler : MonoBehaviour {
                 // This is a fraction, and the % format multiplies it by 100. 250 ms of 5000 shows
                 // as "5.000%".
                 double percent = (double)recordedMS / (double)totalMS;
-                double msPerCall = (double)recordedMS / (double)itm.iterations;
+                // A section not called in this window shows 0 ms per call.
+                double msPerCall = itm.iterations == 0 ? 0 : (double)recordedMS / (double)itm.iterations;
                 double timesPerFrame = (double)itm.iterations / (double)frameCount;
 
                 displayText.AppendFormat(

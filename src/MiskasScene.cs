@@ -14,7 +14,7 @@ public class MiskasScene : BaseScene {
 	public GameObject frontBg;
 	
 	string flag;
-	bool fade_in_complete;
+	bool fade_in_complete = true;
 	
 	[HideInInspector] public bool playerWasCaught;
 	
@@ -76,7 +76,7 @@ public class MiskasScene : BaseScene {
             if (controls) controls.GetComponent<UIControls>().ShowLoadingLabel(true);
 			Invoke("ResetScreenAlphaAndLoadMenu", 0.1f);
 		} else {
-			// fade_in_complete starts false, so the opening fade from Start also lands here. The
+			// fade_in_complete starts true, so the opening fade from Start runs no Reset. The
 			// fade-back started below ends here too, and the flag stops Reset running twice.
 			if (!fade_in_complete){
 				fade_in_complete = true;

@@ -14,10 +14,10 @@ public class NamasScene : BaseScene
     public GameObject frontBg;
 
     /// <summary>
-    /// Makes HandleFadeEnd call Reset once per FadeIn. The fade back to clear started there also
-    /// raises OnFadeEnd, and this flag makes that second end a no-op.
+    /// Makes HandleFadeEnd call Reset once per FadeIn. It starts set, so the opening fade's end is
+    /// a no-op; the fade back to clear started there also raises OnFadeEnd, and is one too.
     /// </summary>
-    private bool fade_in_complete = false;
+    private bool fade_in_complete = true;
 
     /// <summary>
     /// Only LoadMenu sets "menu". After that, every fade end leads to the menu load instead of a

@@ -14,10 +14,10 @@ public class PelkeScene : BaseScene
     public GameObject frontBg;
 
     /// <summary>
-    /// Makes HandleFadeEnd call Reset once per FadeIn. The end of the fade back to clear started
-    /// below is skipped because the flag is already set.
+    /// Makes HandleFadeEnd call Reset once per FadeIn. It starts set, so the end of the opening
+    /// fade is skipped, and so is the end of the fade back to clear started below.
     /// </summary>
-    private bool fade_in_complete = false;
+    private bool fade_in_complete = true;
 
     private string flag = string.Empty;
     [HideInInspector]

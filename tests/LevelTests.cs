@@ -89,7 +89,7 @@ public class LevelTests {
 				Assert.Equal(Registry.audioOn, !AudioListener.pause);  // loaded settings reach the engine
 				Assert.Equal(Registry.audioOn ? 2 : 0, QualitySettings.GetQualityLevel());
 				if (!direct) continue;
-				Host.Seconds(5f);  // every opening fade (and Miskas/Pelke/Namas's fade back) has ended
+				Host.Seconds(5f);  // every opening fade has ended
 				Assert.True(!hud.loadingLabel.active && Application.loadedLevelName == "");
 			}
 	}
@@ -148,22 +148,15 @@ public class LevelTests {
 		}
 	}
 
-	// The opening fade's end resets the level without a catch: the key goes back to its very start (Pelke too),
-	// the player stays, and DizzyOff is sent all the same.
+	// The opening fade's end leaves the level alone: a key picked up meanwhile stays in the inventory.
 	[Fact]
-	public void ResetWithoutCatch () {
+	public void OpeningFadeLeavesTheLevelAlone () {
 		foreach (var c in Chases) {
 			Chase(c);
-			Vector3 keyStart = key.transform.position;
 			Host.Seconds(1f);
 			key.SendMessage("OnTriggerEnter", player.collider);
-			player.ExecuteCommand("DizzyOn");
-			Host.Frame();
-			Assert.True(player.isDizzy);
 			Host.Seconds(2f);
-			Assert.False(player.isDizzy);
-			Assert.Equal(keyStart, key.transform.position);
-			Assert.Equal(c.at.x, player.transform.position.x, 3);
+			Assert.True(player.GetComponent<Inventory>().ItemExists(key));
 		}
 	}
 

@@ -272,8 +272,13 @@ public class PlayerTests {
 	[Fact]
 	public void CameraJob () {
 		SmoothFollow2 follow = null;
-		Level(r => { follow = Game.Obj("Follower", new Vector3(0, 10, 10)).AddComponent<SmoothFollow2>(); follow.target = r.players[0].transform; });
-		CameraController cam = Camera.main.GetComponent<CameraController>();
+		CameraController cam = null;
+		Level(r => {
+			follow = Game.Obj("Follower", new Vector3(0, 10, 10)).AddComponent<SmoothFollow2>(); follow.target = r.players[0].transform;
+			cam = Camera.main.GetComponent<CameraController>();
+			cam.target = null;  // left to the tag lookup
+			cam.transform.eulerAngles = new Vector3(0, 270, 0);  // placed side-on: yaw, no pitch
+		});
 		Run(1, 100);
 		Run(0, 50);
 		Vector3 at = cam.transform.position - p.transform.position;
