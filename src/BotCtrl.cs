@@ -69,7 +69,7 @@ public class BotCtrl : CallaNixObject
 	RaycastHit hit;
 	RaycastHit hit_fw;
 	public bool inAir = false;
-	float tim = 0;
+	float airTime = 0;
 	bool enableTimer = false;
 	Vector3 origin;
 	float distanceFw = 1, distanceBk = 1;
@@ -268,7 +268,7 @@ public class BotCtrl : CallaNixObject
 
 		float h_dir = BoolToDirection(fw);
 		float p_dir = BoolToDirection(positiveDirection);
-		float wall_dir = 0;
+		float jump_height = 0;
 		VCButtonBase jButton = VCButtonBase.GetInstance("A");
 		VCAnalogJoystickBase analogStick = VCAnalogJoystickBase.GetInstance("stick");
 		
@@ -368,9 +368,9 @@ public class BotCtrl : CallaNixObject
 		if (Input.GetButtonDown ("Jump") || (jButton && jButton.PressBeganThisFrame)) {
 			if (isHanging){
 				ReleaseHangObj ();
-				// wall_dir is a multiplier for the upward force applied further down; 9.8 gives
+				// jump_height is a multiplier for the upward force applied further down; 9.8 gives
 				// one full jump impulse off the rope.
-				wall_dir = 9.8f;
+				jump_height = 9.8f;
 				// Setting count to 2 skips the count == 1 branch, so releasing a rope or edge does
 				// not trigger a second ground-jump impulse.
 				count = 2;
@@ -389,7 +389,7 @@ public class BotCtrl : CallaNixObject
 				if (isHanging) {
 					ReleaseHangObj ();
 					animator.SetBool ("ClimbUp", true);
-					wall_dir = 0.75f * 9.8f;
+					jump_height = 0.75f * 9.8f;
 					count = 2;
 				}
 			}
@@ -419,21 +419,21 @@ public class BotCtrl : CallaNixObject
 		if (count == 1 && !isInTunnel) {
 			if (secondJump) {
 				animator.SetBool("SecondJump", true);
-				wall_dir = 1.5f * 9.8f;
+				jump_height = 1.5f * 9.8f;
 				secondJump = false;
 			}
 			else {
-				wall_dir = 1f * 9.8f;
+				jump_height = 1f * 9.8f;
 			}
 			animator.SetBool ("Jump", true);
 		}
 		else {
 			animator.SetBool("SecondJump", false);
 		}
-		// The impulse is JumpHeight * wall_dir, so with the default 70 a normal jump adds 686
+		// The impulse is JumpHeight * jump_height, so with the default 70 a normal jump adds 686
 		// units of force and a wall jump 1029.
-		if (wall_dir > 0 && !isHit && !isDizzy && !disabledControls) {
-			rigidbody.AddForce (Vector3.up * JumpHeight * wall_dir);
+		if (jump_height > 0 && !isHit && !isDizzy && !disabledControls) {
+			rigidbody.AddForce (Vector3.up * JumpHeight * jump_height);
 			animator.SetBool ("Jump", true);
 			if (Random.value < 0.5)
 				PlayJumpAudio();
@@ -476,7 +476,7 @@ public class BotCtrl : CallaNixObject
 		if (Physics.Raycast(origin, -Vector3.up, out hit, 10, finalMask)) {
 			// Landing counts only after 0.2 s of air time, so the ray does not end the jump on the
 			// same frames it starts.
-			if (hit.distance < 0.7f && tim > 0.2f) {
+			if (hit.distance < 0.7f && airTime > 0.2f) {
 				inAir = false;
 				enableTimer = false;
 			}
@@ -518,9 +518,9 @@ public class BotCtrl : CallaNixObject
 
 
 		if (enableTimer)
-			tim += Time.deltaTime;
+			airTime += Time.deltaTime;
 		else
-			tim = 0;
+			airTime = 0;
 
 		// Pinning the off-axis coordinate every step keeps the character on its track despite
 		// collisions.

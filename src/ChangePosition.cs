@@ -14,7 +14,7 @@ public class ChangePosition : MonoBehaviour {
 	public bool tweenTarget = false;
 	public float tweenTime = 1f;
 	private Hashtable optional;
-	private GameObject tmp_go;
+	private GameObject tweenedPlayer;
     /// <summary>
     /// This extra wait lets the tween finish before the player gets control and collision back.
     /// </summary>
@@ -38,7 +38,7 @@ public class ChangePosition : MonoBehaviour {
 			if(relativePosition) {
                 if (tweenTarget && col_go.tag == "Player")
                 {
-                    tmp_go = col_go;
+                    tweenedPlayer = col_go;
                     DisablePlayer(col_go);
                     LeanTween.move(col_go, col_go.transform.position + newPosition, tweenTime, optional);
                     Invoke ("FinishedTweening", tweenTime + DELAY_TIME_AFTER_TWEEN);
@@ -53,7 +53,7 @@ public class ChangePosition : MonoBehaviour {
                 {
                     // Only one object is tracked. A second tweened entry before the first finishes
                     // would overwrite it.
-                    tmp_go = col_go;
+                    tweenedPlayer = col_go;
                     DisablePlayer(col_go);
                     Vector3 v = new Vector3(newPosition.x,
                                             newPosition.y,
@@ -70,8 +70,8 @@ public class ChangePosition : MonoBehaviour {
 	}
 	
 	void FinishedTweening() {
-        EnablePlayer(tmp_go);
-        tmp_go = null;
+        EnablePlayer(tweenedPlayer);
+        tweenedPlayer = null;
 	}
 
     bool CheckTarget(GameObject go) {

@@ -65,8 +65,8 @@ public class FinishScreen : MonoBehaviour {
 	
 	void ShowRender(GameObject go, bool showR){
 		// Includes every child renderer, so nested meshes hide and show together.
-		Renderer[] rendeder = go.GetComponentsInChildren<Renderer>();
-		foreach (Renderer rend in rendeder){
+		Renderer[] renderers = go.GetComponentsInChildren<Renderer>();
+		foreach (Renderer rend in renderers){
 			rend.enabled = showR;
 		}
 	}

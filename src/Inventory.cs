@@ -73,14 +73,14 @@ public class Inventory : MonoBehaviour {
 	}
 	
 	public bool ItemExists(GameObject item) {
-		bool itemExsits = false;
+		bool itemExists = false;
 		for(int i = 0; i < itemsCount; i++) {
 			if(item == inventoryItems[i]) {
-				itemExsits = true;
+				itemExists = true;
 				break;
 			}
 		}
-		return itemExsits;
+		return itemExists;
 	}
 	
 	private void ChangePositions() {

@@ -61,8 +61,8 @@ public class Motor : CallaNixObject {
             // A zero offset means the motor only spins its gears and never moves.
             if (commData.position != Vector3.zero)
             {
-                Vector3 offset = initialPos + commData.position;
-                LeanTween.move(gameObject, offset, tweenTime, optional);
+                Vector3 openPos = initialPos + commData.position;
+                LeanTween.move(gameObject, openPos, tweenTime, optional);
             }
         }
 		on = true;

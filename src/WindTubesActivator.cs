@@ -55,16 +55,16 @@ public class WindTubesActivator : MonoBehaviour
 
     public void RemoveItem(GameObject item)
     {
-        bool flag = false;
+        bool found = false;
         // Removes only the first match, shifting later entries down so slots 0 to itemsCount-1
         // stay filled.
         for (int i = 0; i < itemsCount; i++)
         {
-            if (item == tubes[i] && !flag)
+            if (item == tubes[i] && !found)
             {
-                flag = true;
+                found = true;
             }
-            if (flag)
+            if (found)
             {
                 if (i == itemsCount - 1)
                 {
@@ -76,7 +76,7 @@ public class WindTubesActivator : MonoBehaviour
                 }
             }
         }
-        if (flag)
+        if (found)
         {
             itemsCount--;
             ChangeTube();
