@@ -23,7 +23,7 @@ public class BaseAction : CallaNixObject {
 	
 	private void OnDrawGizmos() {
 		Gizmos.color = Color.red;
-		Gizmos.DrawCube(new Vector3(transform.position.x, transform.position.y, transform.position.z), new Vector3(0.3f, 0.3f, 0.3f));
+		Gizmos.DrawCube(transform.position, new Vector3(0.3f, 0.3f, 0.3f));
 		// Assumes a SphereCollider; with another type, or none, the cast gives null and the gizmo
 		// throws.
 		Gizmos.DrawWireSphere(transform.position, (transform.collider as SphereCollider).radius);

@@ -53,7 +53,7 @@ public class Block : CallaNixObject {
 	void OnDrawGizmos () {
 		// Green when solid, yellow when passable.
 		Gizmos.color = enabled ? Color.green : Color.yellow;
-		Gizmos.DrawCube (new Vector3(transform.position.x, transform.position.y, transform.position.z), new Vector3 (0.3f, 0.3f, 0.3f));
+		Gizmos.DrawCube (transform.position, new Vector3 (0.3f, 0.3f, 0.3f));
 		Gizmos.DrawWireCube(transform.position, transform.collider.bounds.size);
 		Gizmos.DrawLine (transform.position - new Vector3(transform.collider.bounds.extents.x, 0, 0),  transform.position + new Vector3(transform.collider.bounds.extents.x, 0, 0));
 		Gizmos.DrawLine (transform.position - new Vector3(0, 0, transform.collider.bounds.extents.z),  transform.position + new Vector3(0, 0, transform.collider.bounds.extents.z));

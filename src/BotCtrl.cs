@@ -266,7 +266,6 @@ public class BotCtrl : CallaNixObject
 	{
 		SetDirection ();
 
-		float h_dir = BoolToDirection(fw);
 		float p_dir = BoolToDirection(positiveDirection);
 		float jump_height = 0;
 		VCButtonBase jButton = VCButtonBase.GetInstance("A");
@@ -309,7 +308,7 @@ public class BotCtrl : CallaNixObject
 			} else {
 				// Without the left-button check, releasing Right would switch on buffer decay
 				// while Left is still being held.
-				checkBuffer = (true && !isLeftHeld);
+				checkBuffer = !isLeftHeld;
 			}
 		}
 
@@ -362,7 +361,7 @@ public class BotCtrl : CallaNixObject
 			else {
 				hangObj.transform.GetComponent<Rope>().movingDirection = 0;
 			}
-			hangObj.transform.GetComponent<Rope>().userInput = (h == 0) ? false : true;
+			hangObj.transform.GetComponent<Rope>().userInput = h != 0;
 		}
 
 		if (Input.GetButtonDown ("Jump") || (jButton && jButton.PressBeganThisFrame)) {
@@ -717,16 +716,16 @@ public class BotCtrl : CallaNixObject
 		origin = transform.position + Vector3.up * 0.85f;
 		if (moveAxis == "X") {
 			if (Physics.Raycast(origin, Vector3.right * direction, out hit_fw, 10, finalMask)) {
-				fwRayObjTag = (hit_fw.collider).gameObject.tag;
-				fwRayObjLayer = (hit_fw.collider).gameObject.layer;
+				fwRayObjTag = hit_fw.collider.gameObject.tag;
+				fwRayObjLayer = hit_fw.collider.gameObject.layer;
 				// Triggers, transparent objects, boxes, layer 10 and enemies never stop the run or
 				// count as a wall.
 				if (hit_fw.distance < minDistFromWall - 0.05f
-				    && (hit_fw.collider).gameObject.name != "AxisTrig"
-				    && (hit_fw.collider).gameObject.tag != "transparent"
-				    && (hit_fw.collider).gameObject.tag != "box"
-				    && (hit_fw.collider).gameObject.layer != 10
-				    && (hit_fw.collider).gameObject.tag != "Enemy")
+				    && hit_fw.collider.gameObject.name != "AxisTrig"
+				    && hit_fw.collider.gameObject.tag != "transparent"
+				    && hit_fw.collider.gameObject.tag != "box"
+				    && hit_fw.collider.gameObject.layer != 10
+				    && hit_fw.collider.gameObject.tag != "Enemy")
 				{
 					StopHorizontalMovement();
 				}
@@ -736,11 +735,11 @@ public class BotCtrl : CallaNixObject
 				// A wall needs a normal mostly along the move axis (|component| above 0.55, about
 				// 57° or steeper) and must be within 0.55.
 				if (hitAngle > 0.55f && distanceFw < minDistFromWall + 0.05f
-				    && (hit_fw.collider).gameObject.name != "AxisTrig"
-				    && (hit_fw.collider).gameObject.tag != "transparent"
-				    && (hit_fw.collider).gameObject.tag != "box"
-				    && (hit_fw.collider).gameObject.layer != 10
-				    && (hit_fw.collider).gameObject.tag != "Enemy") 
+				    && hit_fw.collider.gameObject.name != "AxisTrig"
+				    && hit_fw.collider.gameObject.tag != "transparent"
+				    && hit_fw.collider.gameObject.tag != "box"
+				    && hit_fw.collider.gameObject.layer != 10
+				    && hit_fw.collider.gameObject.tag != "Enemy") 
 				{
 					rigidbody.velocity = new Vector3 (0, rigidbody.velocity.y, 0);
 					isNearWall = true;
@@ -758,14 +757,14 @@ public class BotCtrl : CallaNixObject
 		}
 		else {
 			if (Physics.Raycast(origin, Vector3.forward * direction, out hit_fw, 10, finalMask)) {
-				fwRayObjTag = (hit_fw.collider).gameObject.tag;
-				fwRayObjLayer = (hit_fw.collider).gameObject.layer;
+				fwRayObjTag = hit_fw.collider.gameObject.tag;
+				fwRayObjLayer = hit_fw.collider.gameObject.layer;
 				if (hit_fw.distance < minDistFromWall - 0.05f
-				    && (hit_fw.collider).gameObject.name != "AxisTrig"
-				    && (hit_fw.collider).gameObject.tag != "transparent"
-				    && (hit_fw.collider).gameObject.tag != "box"
-				    && (hit_fw.collider).gameObject.layer != 10
-				    && (hit_fw.collider).gameObject.tag != "Enemy")
+				    && hit_fw.collider.gameObject.name != "AxisTrig"
+				    && hit_fw.collider.gameObject.tag != "transparent"
+				    && hit_fw.collider.gameObject.tag != "box"
+				    && hit_fw.collider.gameObject.layer != 10
+				    && hit_fw.collider.gameObject.tag != "Enemy")
 				{
 					StopHorizontalMovement();
 				}
@@ -773,11 +772,11 @@ public class BotCtrl : CallaNixObject
 				distanceFw = hit_fw.distance;
 				hitAngle = GetHitAngle (hit_fw.normal);
 				if (hitAngle > 0.55f && distanceFw < minDistFromWall + 0.05f
-				    && (hit_fw.collider).gameObject.name != "AxisTrig"
-				    && (hit_fw.collider).gameObject.tag != "transparent"
-				    && (hit_fw.collider).gameObject.tag != "box"
-				    && (hit_fw.collider).gameObject.layer != 10
-				    && (hit_fw.collider).gameObject.tag != "Enemy")    
+				    && hit_fw.collider.gameObject.name != "AxisTrig"
+				    && hit_fw.collider.gameObject.tag != "transparent"
+				    && hit_fw.collider.gameObject.tag != "box"
+				    && hit_fw.collider.gameObject.layer != 10
+				    && hit_fw.collider.gameObject.tag != "Enemy")    
 				{
 					rigidbody.velocity = new Vector3 (0, rigidbody.velocity.y, 0);
 					isNearWall = true;
@@ -807,8 +806,8 @@ public class BotCtrl : CallaNixObject
 		origin = transform.position + Vector3.up * 0.5f;
 		if (moveAxis == "X") {
 			if (Physics.Raycast(origin, -Vector3.right * direction, out hit_fw, 10, finalMask)) {
-				backRayObjTag = (hit_fw.collider).gameObject.tag;
-				backRayObjLayer = (hit_fw.collider).gameObject.layer;
+				backRayObjTag = hit_fw.collider.gameObject.tag;
+				backRayObjLayer = hit_fw.collider.gameObject.layer;
 				Debug.DrawLine (origin, hit_fw.point, Color.magenta);
 				distanceBk = hit_fw.distance;
 			}
@@ -820,8 +819,8 @@ public class BotCtrl : CallaNixObject
 		}
 		else {
 			if (Physics.Raycast(origin, -Vector3.forward * direction, out hit_fw, 10, finalMask)) {
-				backRayObjTag = (hit_fw.collider).gameObject.tag;
-				backRayObjLayer = (hit_fw.collider).gameObject.layer;
+				backRayObjTag = hit_fw.collider.gameObject.tag;
+				backRayObjLayer = hit_fw.collider.gameObject.layer;
 				Debug.DrawLine (origin, hit_fw.point, Color.magenta);
 				distanceBk = hit_fw.distance;
 			}
@@ -1078,8 +1077,7 @@ public class BotCtrl : CallaNixObject
 		preparedToChangeCameraRotation = true;
 	}
 
-	public void SetPlayerData(int ind) {
-		int index = ind;
+	public void SetPlayerData(int index) {
 		if (index < Registry.playerData.Count) {
 			Registry.activeSavePos = index;
 			if (hangObj) {

@@ -44,9 +44,7 @@ public class ChangePosition : MonoBehaviour {
                     Invoke ("FinishedTweening", tweenTime + DELAY_TIME_AFTER_TWEEN);
                 }
                 else
-                    col_go.transform.position = new Vector3(col_go.transform.position.x + newPosition.x, 
-					                                        col_go.transform.position.y + newPosition.y, 
-					                                        col_go.transform.position.z + newPosition.z);
+                    col_go.transform.position += newPosition;
 			}
 			else {
                 if (tweenTarget && col_go.tag == "Player")
@@ -55,16 +53,13 @@ public class ChangePosition : MonoBehaviour {
                     // would overwrite it.
                     tweenedPlayer = col_go;
                     DisablePlayer(col_go);
-                    Vector3 v = new Vector3(newPosition.x,
-                                            newPosition.y,
-                                            newPosition.z);
-                    LeanTween.move(col_go, v, tweenTime, optional);
+                    LeanTween.move(col_go, newPosition, tweenTime, optional);
                     // Invoke uses the method name as a string, so renaming FinishedTweening breaks
                     // the call without any compiler error.
                     Invoke ("FinishedTweening", tweenTime + DELAY_TIME_AFTER_TWEEN);
                 }
                 else
-				    col_go.transform.position = new Vector3(newPosition.x, newPosition.y, newPosition.z);
+				    col_go.transform.position = newPosition;
 			}
 		}
 	}
@@ -114,7 +109,7 @@ public class ChangePosition : MonoBehaviour {
 	
 	void OnDrawGizmos() {
 		Gizmos.color = Color.cyan;
-		Gizmos.DrawCube(new Vector3(transform.position.x, transform.position.y, transform.position.z), new Vector3(0.3f, 0.3f, 0.3f));
+		Gizmos.DrawCube(transform.position, new Vector3(0.3f, 0.3f, 0.3f));
 		Gizmos.DrawWireCube(transform.position, transform.collider.bounds.size);
 		if(relativePosition) {
 			// Gizmos show where the target lands: an offset from this trigger in relative mode,

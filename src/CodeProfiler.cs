@@ -233,7 +233,7 @@ public class CodeProfiler : MonoBehaviour {
             int totalMS = (int)stopwatch.ElapsedMilliseconds;
 
             // For example, 5000 ms over 250 frames gives 20 ms per frame and 50 fps.
-            double avgMS = (double)totalMS / (double)frameCount;
+            double avgMS = (double)totalMS / frameCount;
             double fps = 1000.0 / avgMS;
 
             displayText.Length = 0;
@@ -246,13 +246,13 @@ public class CodeProfiler : MonoBehaviour {
             {
                 int recordedMS = itm.totalMilliseconds;
 
-                double msPerFrame = (double)recordedMS / (double)frameCount;
+                double msPerFrame = (double)recordedMS / frameCount;
                 // This is a fraction, and the % format multiplies it by 100. 250 ms of 5000 shows
                 // as "5.000%".
-                double percent = (double)recordedMS / (double)totalMS;
+                double percent = (double)recordedMS / totalMS;
                 // A section not called in this window shows 0 ms per call.
-                double msPerCall = itm.iterations == 0 ? 0 : (double)recordedMS / (double)itm.iterations;
-                double timesPerFrame = (double)itm.iterations / (double)frameCount;
+                double msPerCall = itm.iterations == 0 ? 0 : (double)recordedMS / itm.iterations;
+                double timesPerFrame = (double)itm.iterations / frameCount;
 
                 displayText.AppendFormat(
                         recordFormat,

@@ -76,7 +76,7 @@ public class InWater : CallaNixObject
 	void OnDrawGizmos ()
 	{
 		Gizmos.color = (enabled == true) ? Color.cyan : Color.yellow;
-		Gizmos.DrawCube (new Vector3 (transform.position.x, transform.position.y, transform.position.z), new Vector3 (0.3f, 0.3f, 0.3f));
+		Gizmos.DrawCube (transform.position, new Vector3 (0.3f, 0.3f, 0.3f));
 		Gizmos.DrawWireCube (transform.position, transform.collider.bounds.size);
 	
 	}

@@ -12,7 +12,7 @@ public class TrapTrigger : MonoBehaviour {
 	/// </summary>
 	void OnDrawGizmos() {
 		Gizmos.color = new Color(0.957f, 0.643f, 0.377f);
-		Gizmos.DrawCube(new Vector3(transform.position.x, transform.position.y, transform.position.z), new Vector3(0.3f, 0.3f, 0.3f));
+		Gizmos.DrawCube(transform.position, new Vector3(0.3f, 0.3f, 0.3f));
 		Gizmos.DrawWireCube(transform.position, transform.collider.bounds.size);
 	}
 }

@@ -13,8 +13,8 @@ public class TunnelTrigger : CallaNixObject
 		Gizmos.color = Color.yellow;
 		Gizmos.DrawWireCube(transform.position, transform.collider.bounds.size);
 		Gizmos.color = Color.red;
-		Gizmos.DrawLine(new Vector3(transform.position.x, transform.position.y - ((BoxCollider)(transform.collider)).size.y / 2f , transform.position.z),
-				new Vector3(transform.position.x, transform.position.y + ((BoxCollider)(transform.collider)).size.y / 2f , transform.position.z));
+		Gizmos.DrawLine(new Vector3(transform.position.x, transform.position.y - ((BoxCollider)transform.collider).size.y / 2f , transform.position.z),
+				new Vector3(transform.position.x, transform.position.y + ((BoxCollider)transform.collider).size.y / 2f , transform.position.z));
 	}
 	
 	void Awake ()

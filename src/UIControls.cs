@@ -258,7 +258,7 @@ public class UIControls: MonoBehaviour
 		Hide(hide);
 
         // reactions
-        VCButtonBase togglePause = VCButtonBase.GetInstance("Pause");;
+        VCButtonBase togglePause = VCButtonBase.GetInstance("Pause");
         if (togglePause && togglePause.PressBeganThisFrame)
         {
 			hide = true;
@@ -272,7 +272,7 @@ public class UIControls: MonoBehaviour
 			}
         }
 		
-		VCButtonBase buyButton = VCButtonBase.GetInstance("Buy");;
+		VCButtonBase buyButton = VCButtonBase.GetInstance("Buy");
 		if(buyButton && buyButton.PressBeganThisFrame)
 		{
 			buyButton.PressBeganThisFrame = false;
@@ -381,7 +381,7 @@ public class UIControls: MonoBehaviour
             {
                 Registry.audioOn = !Registry.audioOn;
                 audioOff.SetActive(!Registry.audioOn);
-                AudioListener.pause = Registry.audioOn == true ? false : true;
+                AudioListener.pause = !Registry.audioOn;
                 AudioListener.volume = Registry.audioOn == true ? 1 : 0;
             }
             VCButtonBase controlsButton = VCButtonBase.GetInstance("Controls");
@@ -456,7 +456,7 @@ public class UIControls: MonoBehaviour
 		
 		//====================================
 		// manage time
-		countTime = Registry.introIsPlaying ? false : true;
+		countTime = !Registry.introIsPlaying;
 		if (countTime)
 		{
 			if (timeLeft > 0)

@@ -45,7 +45,7 @@ public class Wall : CallaNixObject {
 		// this.enabled reflects the component, not the GameObject state that Enable and Disable
 		// change.
 		Gizmos.color = this.enabled ? Color.green : Color.yellow;
-		Gizmos.DrawCube(new Vector3(transform.position.x, transform.position.y, transform.position.z), new Vector3(0.3f, 0.3f, 0.3f));
+		Gizmos.DrawCube(transform.position, new Vector3(0.3f, 0.3f, 0.3f));
 		Gizmos.DrawWireCube(transform.position, transform.collider.bounds.size);
 		
 		// These three diagonals of the bounds box, together with the cube, make the wall easy to

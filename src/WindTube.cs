@@ -95,7 +95,7 @@ public class WindTube : CallaNixObject
     void OnDrawGizmos()
     {
         Gizmos.color = enabled ? Color.green : Color.yellow;
-        Gizmos.DrawCube(new Vector3(transform.position.x, transform.position.y, transform.position.z), new Vector3(0.3f, 0.3f, 0.3f));
+        Gizmos.DrawCube(transform.position, new Vector3(0.3f, 0.3f, 0.3f));
         Gizmos.DrawWireCube(transform.position, transform.collider.bounds.size);
         Gizmos.color = Color.red;
         // These axes use the BoxCollider's local size, so they ignore scale, unlike the wire
