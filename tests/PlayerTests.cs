@@ -107,7 +107,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void JumpJob () {
+	public void WallJumpAndLedgeClimb () {
 		GameObject edge = null;
 		Level(r => { Game.Box("Wall", new Vector3(0, 5, 1), new Vector3(4, 10, 1)); edge = Trigger("Edge", new Vector3(0, 2, -6), "edge"); edge.AddComponent<Rope>(); });
 		Jump();
@@ -223,7 +223,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void RopeJob () {
+	public void HangSwingAndLetGo () {
 		Rope rope = null;
 		Level(r => rope = Trigger("Rope", new Vector3(0, 4, 1)).AddComponent<Rope>());
 		Enter(rope);
@@ -270,7 +270,7 @@ public class PlayerTests {
 	}
 
 	[Fact]
-	public void CameraJob () {
+	public void CameraFollowsAndZooms () {
 		SmoothFollow2 follow = null;
 		CameraController cam = null;
 		Level(r => {

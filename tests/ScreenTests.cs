@@ -96,7 +96,7 @@ public class ScreenTests {
 
 	static int StarShown (MenuScene m) { return System.Array.FindIndex(m.stars, s => s.activeInHierarchy); }
 
-	// ---- jobs ----
+	// ---- what the screens do ----
 
 	[Fact]
 	public void LevelSelect () {
@@ -220,7 +220,7 @@ public class ScreenTests {
 		Assert.Empty(Host.errors);
 	}
 
-	// ---- the rules these jobs rest on ----
+	// ---- the rules they rest on ----
 
 	[Fact]
 	public void LockedLevelAndDebugSwitch () {
