@@ -53,13 +53,13 @@ public class Door : CallaNixObject {
 			// A zero offset means this axis is not animated; for example, a position of (0,2,0)
 			// lifts the door 2 units from its start.
 			if (commData.position != Vector3.zero){
-				Vector3 nPos = initialPos + commData.position;
-				LeanTween.move( gameObject, nPos, tweenTime, optional);
+				Vector3 openPos = initialPos + commData.position;
+				LeanTween.move( gameObject, openPos, tweenTime, optional);
 			}
 			
 			if (commData.rotation != Vector3.zero){
-				Vector3 nRot = initialRot + commData.rotation;
-				LeanTween.rotate( gameObject, nRot, tweenTime, optional);
+				Vector3 openRot = initialRot + commData.rotation;
+				LeanTween.rotate( gameObject, openRot, tweenTime, optional);
 			}
 			
 			// The on check keeps repeated Open calls from replaying the sound.

@@ -11,13 +11,13 @@ public class InventoryItem : CallaNixObject {
 	public GameObject pickUpTarget;
 	public commEnum pickUpCommand;
 	private GameObject player;	// 'Player' GameObject, prisijungti prie 'player' inventoriaus
-	private Transform parent0;
+	private Transform initParent;
 	// -------------------------------------------	
 	
 	void Start () {
 		commandsArray = new string[] {"Use", "Remove"};
 		// The original parent is remembered so that Drop returns the item to it.
-		parent0 = transform.parent;
+		initParent = transform.parent;
 	}
 	
 	void Update () {
@@ -67,7 +67,7 @@ public class InventoryItem : CallaNixObject {
 	
 	private void Drop() {
 		RemoveFromInventory();
-		transform.parent = parent0;
+		transform.parent = initParent;
 	}
 	
 	// Pasalina nurodyta daikta is 'player' inventoriaus

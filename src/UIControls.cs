@@ -50,7 +50,7 @@ public class UIControls: MonoBehaviour
     private const int HIGH_QUALITY = 2;
     
     private float timeLeft = 1.0f;
-    private float INITIAL_TIME = 30f;
+    private float initialTime = 30f;
     
     [HideInInspector]
     public bool countTime = true;
@@ -61,7 +61,7 @@ public class UIControls: MonoBehaviour
     private float timeElapsed;
     private float accum;
     private int frames;
-    private float timeleft;
+    private float fpsTimeLeft;
     private float fps;
     private string fps_string;
     private float zR;
@@ -221,7 +221,7 @@ public class UIControls: MonoBehaviour
         if (controlsOff) controlsOff.SetActive(!Registry.showControls);
         ShowOptions(showOptions);
         ShowSettings(showSettings);
-		timeleft = updateInterval;
+		fpsTimeLeft = updateInterval;
 		startTime = Time.time;
 		Registry.timeBonus = true;
 		if (Registry.nupirkta == "taip" || Registry.sceneIndex > MISKAS_INDEX)
@@ -234,7 +234,7 @@ public class UIControls: MonoBehaviour
 		}
 
 		GetInitialTime();
-		timeLeft = INITIAL_TIME;
+		timeLeft = initialTime;
 
         if (qualityOn)
         {
@@ -439,16 +439,16 @@ public class UIControls: MonoBehaviour
 		//====================================	
 		// FPS Count
 		//====================================	
-		timeleft -= Time.deltaTime;
+		fpsTimeLeft -= Time.deltaTime;
 		accum += Time.timeScale / Time.deltaTime;
 		frames++;
 		
-		if (timeleft <= 0.0) // Interval ended - update GUI text and start new interval
+		if (fpsTimeLeft <= 0.0) // Interval ended - update GUI text and start new interval
 		{
 			fps = accum / frames;
 			fps_string = System.String.Format("FPS: {0:F0}", fps);
 	
-			timeleft = updateInterval;
+			fpsTimeLeft = updateInterval;
 			accum = 0.0f;
 			frames = 0;
 		}
@@ -544,36 +544,36 @@ public class UIControls: MonoBehaviour
 		switch (Registry.sceneIndex)
 		{
             case MIESTAS_INDEX:
-				INITIAL_TIME = Registry.MIESTAS_TIME;
+				initialTime = Registry.MIESTAS_TIME;
 				countTime = false;
 				break;
             case SACHTA_INDEX:
-				INITIAL_TIME = Registry.SACHTA_TIME;
+				initialTime = Registry.SACHTA_TIME;
 				break;
             case MISKAS_INDEX:
-                INITIAL_TIME = Registry.MISKAS_TIME;
+                initialTime = Registry.MISKAS_TIME;
                 break;
             case FABRIKAS_INDEX:
-				INITIAL_TIME = Registry.FABRIKAS_TIME;
+				initialTime = Registry.FABRIKAS_TIME;
                 break;
             case FABRIKAS_2_INDEX:
-				INITIAL_TIME = Registry.FABRIKAS_2_TIME;
+				initialTime = Registry.FABRIKAS_2_TIME;
                 break;
             case PELKE_INDEX:
-				INITIAL_TIME = Registry.PELKE_TIME;
+				initialTime = Registry.PELKE_TIME;
                 break;
             case OLA_INDEX:
-				INITIAL_TIME = Registry.OLA_TIME;
+				initialTime = Registry.OLA_TIME;
                 break;
             case NAMAS_INDEX:
-				INITIAL_TIME = Registry.NAMAS_TIME;
+				initialTime = Registry.NAMAS_TIME;
                 break;
             case SAPNAS_INDEX:
-				INITIAL_TIME = Registry.SAPNAS_TIME;
+				initialTime = Registry.SAPNAS_TIME;
 				countTime = false;
 				break;
 			case HROTORG_INDEX:
-				INITIAL_TIME = Registry.HROTORG_TIME;
+				initialTime = Registry.HROTORG_TIME;
 				break;
 		}
 	}
