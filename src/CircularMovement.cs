@@ -24,7 +24,7 @@ public class CircularMovement : CallaNixObject {
 	void Update () {
 		if (play && timeSec != 0) {
 			degree = (degree + 360f / timeSec * Time.deltaTime) % 360f;
-			float rad = degree * Mathf.PI / 180f;
+			float rad = degree * Mathf.Deg2Rad;
 			float h = Mathf.Cos(rad) * radius;
 			float y = Mathf.Sin(rad) * radius;
 			transform.position = initPosition + ((activeAxis == axisEnum.X) ? new Vector3(h, y, 0) : new Vector3(0, y, h));
